@@ -51,7 +51,7 @@ namespace Midebex.Enterprise.Security.Solutions.UserOM
 					more = true;
 				}
 			}
-			while(reader.Read() && !more);
+			while(!more && reader.Read());
 		}
 
 		public string getName()

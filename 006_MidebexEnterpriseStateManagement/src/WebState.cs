@@ -21,7 +21,6 @@ namespace Midebex.Enterprise.StateManagement
     using System.Xml;
     using System.Xml.Serialization;
     using Microsoft.Win32;
-  using Midebex.Enterprise.StateManagement.Interfaces;
 
   public sealed class WebState : IWebState
   {

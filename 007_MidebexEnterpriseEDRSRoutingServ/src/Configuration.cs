@@ -80,7 +80,7 @@ namespace Midebex.Enterprise.EDRS.RoutingService
 
             string config = Path.Combine(GetConfigurationLocation(ConfigFilename), ConfigFilename);
             XmlDocument doc = null;
-            if (File.Exists(config))
+            if (System.IO.File.Exists(config))
             {
                 doc = new XmlDocument();
                 doc.XmlResolver = null;
@@ -127,7 +127,7 @@ namespace Midebex.Enterprise.EDRS.RoutingService
             // under Program Files (x86), then Program Files.
             string dllDirectory = System.IO.Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath);
             if (!String.IsNullOrEmpty(dllDirectory)
-                && File.Exists(System.IO.Path.Combine(dllDirectory, configName)))
+                && System.IO.File.Exists(System.IO.Path.Combine(dllDirectory, configName)))
             {
                 // errMsg records the last path tried, so the exception text in GetValue shows
                 // where the search ended.
@@ -145,7 +145,7 @@ namespace Midebex.Enterprise.EDRS.RoutingService
 
             string drivePath = Environment.GetEnvironmentVariable("ProgramFiles(x86)");
             if (!String.IsNullOrEmpty(drivePath)
-                && File.Exists(System.IO.Path.Combine(drivePath, Path.Combine(sb.ToString(), configName))))
+                && System.IO.File.Exists(System.IO.Path.Combine(drivePath, Path.Combine(sb.ToString(), configName))))
             {
                 errMsg = System.IO.Path.Combine(drivePath, Path.Combine(sb.ToString(), configName));
                 return System.IO.Path.Combine(drivePath, sb.ToString());
@@ -154,7 +154,7 @@ namespace Midebex.Enterprise.EDRS.RoutingService
             drivePath = Environment.GetEnvironmentVariable("ProgramFiles");
             errMsg = System.IO.Path.Combine(drivePath, Path.Combine(sb.ToString(), configName));
             if (!String.IsNullOrEmpty(drivePath)
-                && File.Exists(System.IO.Path.Combine(drivePath, Path.Combine(sb.ToString(), configName))))
+                && System.IO.File.Exists(System.IO.Path.Combine(drivePath, Path.Combine(sb.ToString(), configName))))
             {
                 return System.IO.Path.Combine(drivePath, sb.ToString());
             }

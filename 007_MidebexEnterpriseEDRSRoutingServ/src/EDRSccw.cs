@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using Midebex.Enterprise.EDRS.Common;
 
 namespace Midebex.Enterprise.EDRS.RoutingService {
 	/// <summary>

@@ -121,7 +121,7 @@ namespace Midebex.Enterprise.EDRS.RoutingService
                 throw new ArgumentNullException("location", "location cannot be null.");
             }
 
-            if (!File.Exists(location))
+            if (!System.IO.File.Exists(location))
             {
                 throw new FileNotFoundException("file does not exist. " + location);
             }
