@@ -12,8 +12,8 @@ namespace Midebex.Enterprise.Security.Solutions.XmlUserStore
 		{
 			string returnValue;
 
-			// An empty machine name opens the local machine's HKLM through the remote API.
-			RegistryKey topKey = RegistryKey.OpenRemoteBaseKey(RegistryHive.LocalMachine, "");
+			// Opens the local machine's HKLM.
+			RegistryKey topKey = Registry.LocalMachine;
 			RegistryKey subKey = topKey.OpenSubKey(KEY_PATH);
 
 			// Falls back to DEFAULT_DIR both when the key is missing and when the value is absent.

@@ -12,8 +12,8 @@ namespace Midebex.Enterprise.Security.Solutions.UserTypeInfo
 		{
 			string path;
 	
-			// An empty machine name makes OpenRemoteBaseKey open the local machine's hive.
-			RegistryKey hklm2 = RegistryKey.OpenRemoteBaseKey(RegistryHive.LocalMachine, "");
+			// Opens the local machine's hive.
+			RegistryKey hklm2 = Registry.LocalMachine;
 			RegistryKey regKey = hklm2.OpenSubKey(KEY_PATH);
 
 			if (regKey != null)
