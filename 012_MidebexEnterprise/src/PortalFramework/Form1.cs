@@ -8,10 +8,6 @@ using System.Windows.Forms;
 using System.Xml;
 using Midebex.Enterprise.ExceptionManagement.Contracts;
 using Midebex.Enterprise.Portal.Utilities;
-using Midebex.Enterprise.SecuritySolutions.Solutions.Authentication.ADAMUtilities.dll;
-using Midebex.Enterprise.SecuritySolutions.Solutions.GroupData.GROUP_DATA;
-using Midebex.Enterprise.SecuritySolutions.Solutions.UserData;
-using Midebex.Enterprise.SecuritySolutions.Solutions.UserOM.dll;
 using Application = System.Windows.Forms.Application;
 using Resources = System.Resources;
 using TreeView = System.Windows.Forms.TreeView;
@@ -35,63 +31,6 @@ namespace Midebex.Enterprise.PortalFramework
         #region FORM CONTROLS
 
         private IContainer components;
-        private MenuStrip menuStrip1;
-        private ToolStripMenuItem fileToolStripMenuItem;
-        private ToolStripMenuItem viewToolStripMenuItem;
-        private ToolStripMenuItem helpToolStripMenuItem;
-        private ToolStripMenuItem mnuNew;
-        private ToolStripMenuItem mnuOpen;
-        private ToolStripMenuItem mnuSave;
-        private ToolStripMenuItem mnuSaveAs;
-        private ToolStripMenuItem mnuExport;
-        private ToolStripMenuItem mnuImport;
-        private ToolStripMenuItem mnuExit;
-        private ToolStripMenuItem viewXMLToolStripMenuItem;
-        private ToolStripMenuItem viewPermissionTreeToolStripMenuItem;
-        private ToolStripMenuItem viewPermissionGridToolStripMenuItem;
-        private ToolStripMenuItem viewPermissionGridTreeToolStripMenuItem;
-        private ToolStrip toolBar1;
-        private ToolStripButton btnNewToolStripButton;
-        private ToolStripButton btnOpentoolStripButton;
-        private ToolStripButton btnSaveToolStripButton;
-        private ToolStripButton btnDeleteToolStripButton;
-        private ToolStripButton btnCancelToolStripButton;
-        private ToolStripButton btnPropertiesToolStripButton;
-        private ToolStripSeparator toolStripSeparator1;
-        private ToolStripButton btnNewTabToolStripButton;
-        private ToolStripButton btnMenuToolStripButton;
-        private ToolStripButton btnToolBarToolStripButton;
-        private ToolStripButton btnNewPageToolStripButton;
-        private ToolStripButton btnExternalnodeToolStripButton;
-        private ToolStripButton btnUparrowToolStripButton;
-        private ToolStripButton downArrowToolStripButton;
-        private ToolStripButton btnLeftToolStripButton;
-        private ToolStripButton btnRightToolStripButton;
-        private GroupBox PortalDefgroupBox;
-        private TreeView tvPortalDefinition;
-        private GroupBox PermissionsGroupBox;
-        private GroupBox RoleGroupBox;
-        private Button btnDeleteRole;
-        private Button btnNewRole;
-        private ComboBox cmbRole;
-        private TextBox txtRoleStartPage;
-        private Label label1;
-        private DataGridView MSFlexGrid;
-        private TreeView treeRoleCode;
-        private OpenFileDialog commonDialog1;
-        private Label lblPortal;
-        private ImageList imageList1;
-        private ImageList imageList2;
-        private ListBox lstIcon;
-        private ToolStripMenuItem contentsToolStripMenuItem;
-        private ToolStripMenuItem releaseNotesToolStripMenuItem;
-        private ToolStripMenuItem aboutToolStripMenuItem;
-        private ToolStripMenuItem exportTabsToolStripMenuItem;
-        private ToolStripMenuItem exportNodesToolStripMenuItem;
-        private SaveFileDialog saveFileDialog1;
-        private GroupBox groupBox1;
-        private DataGridViewTextBoxColumn Description;
-        private DataGridViewTextBoxColumn CdID;
 
         #endregion
 
@@ -190,7 +129,7 @@ namespace Midebex.Enterprise.PortalFramework
         private void mnuNew_Click(object sender, EventArgs e)
         {
             // Offers to save the current definition before it is replaced by a new one.
-            mnuSafeSaveDialog(prompt: true);
+            mnuSafeSaveDialog(updateCaption: true);
             NewPortalDTO newPortalDto = new NewPortalDTO();
             // The new portal is only built when the dialog reports success; the permission views
             // below are enabled either way.

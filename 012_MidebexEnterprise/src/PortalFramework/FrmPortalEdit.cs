@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Web.Security;
 using System.Windows.Forms;
-using Midebex.Enterprise.Security.Solutions.Authentication.ADAMUtilities;
 using Midebex.Enterprise.Security.Solutions.UserOM;
 using Midebex.Enterprise.PortalFramework;
 

@@ -51,7 +51,7 @@ namespace Midebex.Enterprise.PortalFramework
 			base.Initialize(requestContext);
 			// _common must be created per request before any getter below is used, since every
 			// getter goes through it.
-			_common = new PortalCommon(HttpContext.Current);
+			_common = new PortalCommon(System.Web.HttpContext.Current);
 			// The delegates bind to virtual methods, so the subclass overrides are what
 			// PortalCommon calls. They are assigned before PrepareForRenderPortal and RenderPortal
 			// run.

@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.Mvc;
 using System.Windows.Forms;
 using Midebex.Enterprise.ExceptionManagement;
-using Midebex.Enterprise.Security.Solutions.Authentication.ADAMUtilities;
 using Midebex.Enterprise.Security.Solutions.UserData;
 using Midebex.Enterprise.Security.Solutions.UserOM;
 

@@ -3,7 +3,6 @@ using System.Xml.XPath;
 using System.Xml.Xsl;
 using System.Collections;
 using Midebex.Enterprise.PortalFramework;
-using Midebex.Enterprise.UserOM;
 
 namespace Midebex.Enterprise.Portal.Utilities
 {

@@ -4,8 +4,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using Antlr.StringTemplate;
-using Antlr.StringTemplate.Language;
 
 namespace Midebex.Enterprise.Portal.Utilities {
 public class YuiTab : ITab

@@ -5,8 +5,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using Antlr.StringTemplate;
-using Antlr.StringTemplate.Language;
 using System.Text;
 namespace Midebex.Enterprise.Portal.Utilities {
 public class NavigationServicesForTCom : NavigationServices {

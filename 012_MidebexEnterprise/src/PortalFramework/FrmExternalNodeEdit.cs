@@ -1,0 +1,10 @@
+using System.Windows.Forms;
+
+namespace Midebex.Enterprise.PortalFramework
+{
+	// SKELETON (compile only): the portal definition builder issue writes this dialog.
+	public class FrmExternalNodeEdit : Form
+	{
+		public ExternalNodeDialogDTO DTO { get; set; }
+	}
+}
