@@ -70,10 +70,6 @@ namespace Midebex.BI.CLBRT.SendAutomatedEmail
                 EmailGenerator automatedEmailGenerator = new EmailGenerator();
                 automatedEmailGenerator.SendEmailToAgents(agentLoginURL, mailMessageFormatForAgent, subjectDate, bodyDate, bodyMonthDate, imageFilePath);
 
-                // The admin template and addresses are loaded only after the agent mails have gone
-                // out, so the MI_Log file check sees the state left by that run.
-                SetEmailDataForAdmin(out fromEmailAddress, out toEmailAddress, out mailMessageFormatForAdmin);
-                
                 // Email.MailFailed is read after all agent sends, so the Excel report is built
                 // only when at least one agent mail failed.
                 if (Email.MailFailed > 0)
@@ -81,6 +77,11 @@ namespace Midebex.BI.CLBRT.SendAutomatedEmail
                     objExcelReport = new ExcelReportOperations();
                     objExcelReport.CreateAdminExcelReport();
                 }
+
+                // The admin template and addresses are loaded only after the report is written,
+                // so the MI_Log file check sees the state left by this run.
+                SetEmailDataForAdmin(out fromEmailAddress, out toEmailAddress, out mailMessageFormatForAdmin);
+                automatedEmailGenerator.SendEmailToAdmin(fromEmailAddress, toEmailAddress, mailMessageFormatForAdmin, subjectDate);
             }
             catch (Exception exc)
             {

@@ -26,6 +26,33 @@ namespace Midebex.BI.CLBRT.BAL
         }
         
         /// <summary>
+        /// Sends the admin notification of the run, with the MI log report attached when it exists,
+        /// then records the run's totals (linked to the error id when the admin mail failed).
+        /// </summary>
+        public void SendEmailToAdmin(string mailFromEmailAddress, string mailToEmailAddress, MailMessageFormat mailMessageFormatForAdmin, string mailSubjectDate)
+        {
+            int exceptionID = -1;
+            try
+            {
+                Email mailMessage = new Email();
+                mailMessage.Sender = mailFromEmailAddress;
+                mailMessage.Receipent = mailToEmailAddress;
+                mailMessage.Subject = string.Format(mailMessageFormatForAdmin.MailSubject, mailSubjectDate);
+                mailMessage.Body = string.Format(mailMessageFormatForAdmin.MailBody, Email.MailSent + Email.MailFailed, Email.MailFailed);
+                if (File.Exists(AEReportFilePath))
+                {
+                    mailMessage.Attachments = new Midebex.Enterprise.EDRS.RoutingService.Attachment[] { new Midebex.Enterprise.EDRS.RoutingService.Attachment(AEReportFilePath) };
+                }
+                mailMessage.Status = EmailHelper.SendHTMLEmail(mailMessage);
+            }
+            catch (Exception ex)
+            {
+                exceptionID = DBOperations.LogException(ex, true);
+            }
+            DBOperations.AddEmailSummary(exceptionID);
+        }
+
+        /// <summary>
         /// Processes every agent of every account executive; a null executive list sends nothing.
         /// Sent and failed totals accumulate in static counters on Email.
         /// </summary>

@@ -8,6 +8,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Linq;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
 
 
 namespace Midebex.BI.CLBRT.BAL
@@ -94,6 +96,56 @@ namespace Midebex.BI.CLBRT.BAL
 
         // ROW 1 - Column 7 as "Exception Logged"
         private const string row_G1 = "Exception Logged";
+
+        /// <summary>
+        /// Writes the MI log report (header row A1:G1, then one row per record) to today's file in
+        /// the temp folder.
+        /// </summary>
+        public void CreateAdminExcelReport()
+        {
+            _reportFilePath = string.Format(ReportConstants.MILogFileFormat, Path.GetTempPath(), DateTime.Now.ToString(ReportConstants.MILogDateFormat));
+            HSSFWorkbook workbook = new HSSFWorkbook();
+            ISheet sheet = workbook.CreateSheet(ReportConstants.MILogSheetName);
+            ICellStyle dateStyle = workbook.CreateCellStyle();
+            dateStyle.DataFormat = workbook.CreateDataFormat().GetFormat("dd-MMM-yyyy HH:mm:ss");
+            string[,] header = getReportHeaderRow();
+            object[,] records = getReportRecords();
+            IRow row = sheet.CreateRow(0);
+            for (int column = 0; column < totalColumns; column++)
+            {
+                row.CreateCell(column).SetCellValue(header[0, column]);
+            }
+            for (int index = 0; index < records.GetLength(0); index++)
+            {
+                row = sheet.CreateRow(index + 1);
+                for (int column = 0; column < totalColumns; column++)
+                {
+                    object value = records[index, column];
+                    ICell cell = row.CreateCell(column);
+                    if (value is int)
+                    {
+                        cell.SetCellValue((int)value);
+                    }
+                    else if (value is DateTime)
+                    {
+                        cell.SetCellValue((DateTime)value);
+                        cell.CellStyle = dateStyle;
+                    }
+                    else if (value is bool)
+                    {
+                        cell.SetCellValue((bool)value);
+                    }
+                    else if (value != null)
+                    {
+                        cell.SetCellValue(value.ToString());
+                    }
+                }
+            }
+            using (FileStream stream = new FileStream(_reportFilePath, FileMode.Create, FileAccess.Write))
+            {
+                workbook.Write(stream);
+            }
+        }
 
         /// <summary>
         /// Disposing deletes the report file whenever it exists, so the report has to be used
