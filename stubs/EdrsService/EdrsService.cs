@@ -230,7 +230,7 @@ namespace Midebex.Stubs.EdrsService
                 {
                     text.AppendLine("Secure: " + info["SecureEmail"]);
                 }
-                text.AppendLine().Append(Get(info, "EmailMailBodyXML") + Get(info, "EmailMailBody"));
+                text.AppendLine().AppendLine(Get(info, "EmailMailBodyXML") + Get(info, "EmailMailBody"));
                 System.IO.File.WriteAllText(Path.Combine(folder, "mail.txt"), text.ToString());
                 foreach (Dictionary<string, string> item in items)
                 {
