@@ -151,7 +151,7 @@ namespace Midebex.Enterprise.EDRS.RoutingService
                 return System.IO.Path.Combine(drivePath, sb.ToString());
             }
 
-            drivePath = Environment.GetEnvironmentVariable("ProgramFiles");
+            drivePath = Environment.GetEnvironmentVariable("ProgramFiles") ?? String.Empty;
             errMsg = System.IO.Path.Combine(drivePath, Path.Combine(sb.ToString(), configName));
             if (!String.IsNullOrEmpty(drivePath)
                 && System.IO.File.Exists(System.IO.Path.Combine(drivePath, Path.Combine(sb.ToString(), configName))))

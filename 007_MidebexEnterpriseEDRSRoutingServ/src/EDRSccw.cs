@@ -53,9 +53,8 @@ namespace Midebex.Enterprise.EDRS.RoutingService {
 
             try
             {
-                // Any non-empty caller value is replaced, so CameFrom ends up as "EDRSCCW" whether
-                // it arrives null or non-empty. Only an empty string is kept as given.
-                if (cameFrom == null || cameFrom.Length > 0)
+                // A caller value is kept; a null or empty one becomes "EDRSCCW".
+                if (cameFrom == null || cameFrom.Length == 0)
                 {
                     cameFrom = "EDRSCCW";
                 }
@@ -169,15 +168,20 @@ namespace Midebex.Enterprise.EDRS.RoutingService {
                         {
                             RecipientAttachment[] AttachmentArray = new RecipientAttachment[length];
                             int i = 0;
-                            // The elements here are cast straight to RecipientAttachment, unlike
-                            // Execute, which expects an array of location and name/value text for
-                            // each element.
-                            foreach (RecipientAttachment curAttachment in recipientAttachments)
+                            // Each element is read as Execute reads it: an array of location and
+                            // name/value text such as "Dept:HR,Type:Memo".
+                            foreach (object curAttachment in recipientAttachments)
                             {
                                 // Items without a location are skipped, but the array was sized by
                                 // non-null items, so its trailing slots can stay null.
-                                if (string.IsNullOrEmpty(curAttachment.Location)) continue;
-                                AttachmentArray[i] = new RecipientAttachment(curAttachment.Location, curAttachment.NameValues);
+                                object[] curNameValues = (object[])curAttachment;
+                                if (curNameValues == null || curNameValues[0] == null) continue;
+                                System.Collections.Generic.List<NameValue> itemNameValues = new System.Collections.Generic.List<NameValue>();
+                                foreach (string item in Convert.ToString(curNameValues[1]).Split(','))
+                                {
+                                    if (item.IndexOf(":", StringComparison.Ordinal) > 0) itemNameValues.Add(new NameValue(item.Split(':')[0], item.Split(':')[1]));
+                                }
+                                AttachmentArray[i] = new RecipientAttachment(curNameValues[0].ToString(), itemNameValues.Count > 0 ? itemNameValues.ToArray() : null);
                                 i++;
                             }
                             Recipients[0].Attachments = AttachmentArray;

@@ -11,8 +11,8 @@ namespace Midebex.Enterprise.EDRS.RoutingService
             {
                 applicationName = "UnknownApplication";
             }
-            // The resubmit root is on the drive letter of the application's base directory.
-            string path1 = string.Format("{0}:\\Project Area\\EDRSResubmit", AppDomain.CurrentDomain.BaseDirectory[0]);
+            // The resubmit root is on the root (drive) of the application's base directory.
+            string path1 = Path.Combine(Path.GetPathRoot(AppDomain.CurrentDomain.BaseDirectory), "Project Area", "EDRSResubmit");
             string path2 = Path.Combine(path1, applicationName);
             string resolvedPath = Path.Combine(path2, Guid.NewGuid().ToString());
             // The application name comes from the document, so it is checked to stay under the

@@ -402,8 +402,8 @@ namespace Midebex.Enterprise.EDRS.RoutingService
             if (attachmentSource.StartsWith(ApiDropLocation))
             {
                 int beginIndex = ApiDropLocation.Length + 1;
-                int endIndex = attachmentSource.IndexOf("\\", beginIndex, StringComparison.Ordinal);
-                int lastIndex = attachmentSource.LastIndexOf("\\", StringComparison.Ordinal);
+                int endIndex = attachmentSource.IndexOf(Path.DirectorySeparatorChar, beginIndex);
+                int lastIndex = attachmentSource.LastIndexOf(Path.DirectorySeparatorChar);
                 if (endIndex == lastIndex)
                 {
                     return attachmentSource.Substring(beginIndex, endIndex - beginIndex);
