@@ -53,4 +53,22 @@ namespace Midebex.Tests.EDRSRouting
             Configuration.FlushCache();
         }
     }
+
+    /// <summary>
+    /// Run in an application domain whose folder holds the routing assembly without its config.
+    /// </summary>
+    public static class MissingConfigProbe
+    {
+        public static void ReadSetting()
+        {
+            try
+            {
+                Configuration.GetValue("EDRS.Version");
+            }
+            catch (Exception ex)
+            {
+                AppDomain.CurrentDomain.SetData("error", ex.GetType().Name + ": " + ex.Message);
+            }
+        }
+    }
 }

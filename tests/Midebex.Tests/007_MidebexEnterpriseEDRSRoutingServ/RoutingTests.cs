@@ -184,6 +184,27 @@ namespace Midebex.Tests.EDRSRouting
         }
 
         [Fact]
+        public void R5_AMissingRoutingServiceConfigIsReportedByName()
+        {
+            string folder = Path.Combine(_fixture.StandIns.Root, "noconfig");
+            Directory.CreateDirectory(folder);
+            foreach (string assembly in new[] { typeof(Router).Assembly.CodeBase, typeof(MissingConfigProbe).Assembly.CodeBase })
+            {
+                File.Copy(new Uri(assembly).LocalPath, Path.Combine(folder, Path.GetFileName(new Uri(assembly).LocalPath)));
+            }
+            AppDomain domain = AppDomain.CreateDomain("noconfig", null, new AppDomainSetup { ApplicationBase = folder });
+            try
+            {
+                domain.DoCallBack(MissingConfigProbe.ReadSetting);
+                Assert.StartsWith("ApplicationException: Unable to read EDRS configuration information (RoutingService.config", (string)domain.GetData("error"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        [Fact]
         public void R5_TheProxysResubmitCallIsAnswered()
         {
             RoutingServiceDocument document = Mail("agent@three.example");
