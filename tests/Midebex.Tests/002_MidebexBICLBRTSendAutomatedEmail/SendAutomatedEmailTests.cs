@@ -132,16 +132,17 @@ namespace Midebex.Tests.SendAutomatedEmail
         }
 
         /// <summary>
-        /// Copies the program with its shipped settings into the stand-ins' folder, points the
-        /// connection string and RoutingService.config at the stand-ins, runs it (temp folder =
-        /// that folder) and returns what it printed.
+        /// Copies the program (assemblies, shipped settings, templates) into the stand-ins' folder,
+        /// points the connection string and RoutingService.config at the stand-ins, runs it (temp
+        /// folder = that folder) and returns what it printed.
         /// </summary>
         private static string RunProgram(StandIns standIns, string agentTemplate = "Templates/AgentMailMessageFormat.xml")
         {
             string bin = AppDomain.CurrentDomain.BaseDirectory;
             string app = Path.Combine(standIns.Root, "app");
             Directory.CreateDirectory(Path.Combine(app, "Templates"));
-            foreach (string file in Directory.GetFiles(bin).Concat(Directory.GetFiles(Path.Combine(bin, "Templates"))))
+            foreach (string file in Directory.GetFiles(bin).Where(f => f.EndsWith(".dll") || f.EndsWith(".exe") || f.EndsWith(".exe.config"))
+                                                    .Concat(Directory.GetFiles(Path.Combine(bin, "Templates"))))
             {
                 File.Copy(file, Path.Combine(app, file.Substring(bin.Length).TrimStart('/')));
             }
