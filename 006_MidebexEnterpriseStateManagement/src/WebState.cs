@@ -665,12 +665,12 @@ namespace Midebex.Enterprise.StateManagement
 
     public string UnSafeXML(string xmlValue)
     {
-      xmlValue = xmlValue.Replace("&amp;", "&");
       xmlValue = xmlValue.Replace("&quot;", "\"");
       xmlValue = xmlValue.Replace("&lt;", "<");
       xmlValue = xmlValue.Replace("&gt;", ">");
       xmlValue = xmlValue.Replace("&apos;", "'");
       xmlValue = xmlValue.Replace("&CDataEnd;", "]]>");
+      xmlValue = xmlValue.Replace("&amp;", "&");
       return xmlValue;
     }
 
@@ -686,6 +686,7 @@ namespace Midebex.Enterprise.StateManagement
     {
       StringBuilder CDataValueSB = new StringBuilder(CDataValue);
       CDataValueSB.Replace("&apos;", "'");
+      CDataValueSB.Replace("&CDataEnd;", "]]>");
       return CDataValueSB.ToString();
     }
 
@@ -1619,7 +1620,7 @@ namespace Midebex.Enterprise.StateManagement
       for (i = 0; i <= (objList.Count - 1); i++)
       {
         strClass = objList[i].GetType().ToString();
-        arrClassNames[i] = strClass.Substring(strClass.LastIndexOf(".") + 1);
+        arrClassNames[i] = this._appCN + strClass.Substring(strClass.LastIndexOf(".") + 1);
         objsb.Append("<I VN=\"").Append(arrClassNames[i]).Append("\"/>");
       }
 

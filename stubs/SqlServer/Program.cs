@@ -1,4 +1,4 @@
-// Console entry of the SQL Server stand-in (see TdsServer.cs): serves the CLBRT procedures over TDS
+// Console entry of the SQL Server stand-in (see TdsServer.cs): serves the CLBRT and WebState procedures over TDS
 // on 127.0.0.1 until the process is stopped.
 //   mono Midebex.Stubs.SqlServer.exe [--port 14330] [--data pending-quotes.tsv]
 using System;
@@ -21,6 +21,7 @@ namespace Midebex.Stubs.SqlServer
             ClbrtDatabase clbrt = new ClbrtDatabase();
             clbrt.LoadQuotes(dataFile);
             clbrt.Register(database);
+            new WebStateDatabase().Register(database);
             TdsServer server = new TdsServer(database, port);
             server.Start();
             Console.WriteLine("SQL Server stand-in on 127.0.0.1,{0} ({1} pending quotes from {2})", server.Port, clbrt.Quotes.Count, dataFile);

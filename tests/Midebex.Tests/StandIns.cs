@@ -8,9 +8,9 @@ using Midebex.Stubs.SqlServer;
 namespace Midebex.Tests
 {
     /// <summary>
-    /// Starts the SQL Server stand-in (CLBRT procedures over the given pending quotes, when any) and
-    /// the EDRS service stand-in on free ports of 127.0.0.1, with a drop folder and an outbox in a
-    /// temp folder; disposing stops both and deletes the folder.
+    /// Starts the SQL Server stand-in (WebState procedures, and CLBRT ones over the given pending
+    /// quotes when any) and the EDRS service stand-in on free ports of 127.0.0.1, with a drop folder
+    /// and an outbox in a temp folder; disposing stops both and deletes the folder.
     /// </summary>
     public sealed class StandIns : IDisposable
     {
@@ -19,6 +19,7 @@ namespace Midebex.Tests
 
         public readonly string Root = Path.Combine(Path.GetTempPath(), "standins-" + Guid.NewGuid().ToString("N"));
         public readonly ClbrtDatabase Clbrt = new ClbrtDatabase();
+        public readonly WebStateDatabase WebState = new WebStateDatabase();
         public readonly int SqlPort = FreePort();
         public readonly int EdrsPort = FreePort();
         private readonly TdsServer _sql;
@@ -27,16 +28,17 @@ namespace Midebex.Tests
         public StandIns(string pendingQuotesTsv = null)
         {
             Directory.CreateDirectory(DropFolder);
+            SqlDatabase database = new SqlDatabase();
+            WebState.Register(database);
             if (pendingQuotesTsv != null)
             {
                 string dataFile = Path.Combine(Root, "pending-quotes.tsv");
                 File.WriteAllText(dataFile, pendingQuotesTsv);
                 Clbrt.LoadQuotes(dataFile);
-                SqlDatabase database = new SqlDatabase();
                 Clbrt.Register(database);
-                _sql = new TdsServer(database, SqlPort);
-                _sql.Start();
             }
+            _sql = new TdsServer(database, SqlPort);
+            _sql.Start();
             _edrs = new EdrsService(EdrsPort, DropFolder, Outbox, User, Password);
             _edrs.Start();
         }
@@ -59,10 +61,7 @@ namespace Midebex.Tests
 
         public void Dispose()
         {
-            if (_sql != null)
-            {
-                _sql.Dispose();
-            }
+            _sql.Dispose();
             _edrs.Dispose();
             Directory.Delete(Root, true);
         }
