@@ -319,7 +319,7 @@ namespace Midebex.Enterprise.PortalFramework
 		[PortalFrameworkBaseSharedFunction]
 		protected virtual string GetPageWidthIconControl()
 		{
-			return GetPageWidthIconControl();
+			return _common.GetPageWidthIconControl(enablePageWidthControl);
 		}
 
 		[PortalFrameworkBaseSharedFunction]

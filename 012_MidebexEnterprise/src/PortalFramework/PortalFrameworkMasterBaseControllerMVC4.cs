@@ -249,7 +249,7 @@ namespace Midebex.Enterprise.PortalFramework
     [PortalFrameworkBaseSharedFunction]
     protected virtual string GetPageWidthIconControl()
     {
-      return GetPageWidthIconControl();
+      return common.GetPageWidthIconControl(enablePageWidthControl);
     }
 
     /// <summary>

@@ -136,7 +136,9 @@ namespace Midebex.Enterprise.PortalFramework
 
             string rawQuery = context.Request.Url.Query;
 
-            if (rawQuery.StartsWith("?" + GetResourceUrl("")))
+            // A bundle is a query of '+'-joined urls (ConsolidatedWebResourceBaseUrl points here), whether
+            // its first url names a resource or a file of the site.
+            if (rawQuery.StartsWith("?" + GetResourceUrl("")) || context.Request.QueryString["n"] == null)
             {
                 contentType = GetContentType(rawQuery);
 

@@ -7,7 +7,7 @@ namespace Midebex.Enterprise.Portal.Utilities
         public NavigationServicesFactory() { }
 
         /// <summary>
-        /// Reads the current theme only to pass it on; the result does not depend on it.
+        /// Reads the current theme and returns the renderer for it.
         /// </summary>
         public static NavigationServices GetInstance()
         {
@@ -17,14 +17,14 @@ namespace Midebex.Enterprise.Portal.Utilities
         }
 
         /// <summary>
-        /// The theme argument is not used; every call returns a fresh NavigationServices, so
+        /// The TCOM theme gets its own renderer; every call returns a fresh instance, so
         /// callers never share state through this factory.
         /// </summary>
         public static NavigationServices GetInstance(string theme) 
         {
             NavigationServices serv = null;
 
-            serv = new NavigationServices();
+            serv = "TCOM".Equals(theme) ? new NavigationServicesForTCom() : new NavigationServices();
             return serv;
         }
     }

@@ -1,0 +1,1 @@
+<%@ Application Inherits="PortalSite.Global" Language="C#" %>
