@@ -1,0 +1,55 @@
+using System.Collections;
+using System.Web.Routing;
+using Midebex.Enterprise.Portal.MVC.Utilities.Haack;
+using Haack = Midebex.Enterprise.Portal.MVC.Utilities.Haack;
+using Midebex.Enterprise.Portal.Utilities;
+using Xunit;
+
+namespace Midebex.Tests.PortalFramework
+{
+    public class PortalFrameworkTests
+    {
+        [Fact]
+        public void TComThemeGetsItsOwnMenuRenderer()
+        {
+            MenuItem quotes = new MenuItem("Quotes", null) { navigationUrl = "/Portal", nestedLevel = 1, owningMenu = "Primary", IsSelected = true };
+            quotes.children.Add(new MenuItem("Quote list", null) { navigationUrl = "/Portal", nestedLevel = 2, owningMenu = "Primary" });
+
+            NavigationServices tcom = NavigationServicesFactory.GetInstance("TCOM");
+            string html = tcom.GetPrimaryMenuHtml(new ArrayList { quotes }, "/site/theme/TCOM", "primaryMenu", "primarySubMenu", "/Portal", 3);
+
+            Assert.IsType<NavigationServicesForTCom>(tcom);
+            Assert.StartsWith("<ul id=\"pfsPrimaryNav\" class=\"primaryMenu\"><li id=\"PFS_MENU1_0\" class=\"primaryMenuElement selectedMenu\" onmouseover=\"showDropDown('div_PFS_MENU1_0',this.id,1);\"", html);
+            Assert.Contains("<div id=\"div_PFS_MENU1_0\" class=\"subMenu\">", html);
+            Assert.Contains("<a href=\"/Portal\">Quote list</a></li>", html);
+            Assert.IsNotType<NavigationServicesForTCom>(NavigationServicesFactory.GetInstance("ITU"));
+        }
+
+        [Fact]
+        public void RouteDebuggerTakesOverEveryRouteOnce()
+        {
+            RouteCollection routes = new RouteCollection();
+            routes.IgnoreRoute("Resources", "{resource}.axd/{*pathInfo}");
+            routes.MapRoute("Default", "{controller}/{action}/{id}", new { controller = "Portal", action = "Index" });
+
+            Haack.RouteDebugger.RewriteRoutesForTesting(routes);
+            Haack.RouteDebugger.RewriteRoutesForTesting(routes);
+
+            Assert.Equal(3, routes.Count);
+            Assert.Equal("Default", ((global::RouteDebugger.NamedRoute)routes["Default"]).Name);
+            Assert.Equal("Portal", ((Route)routes["Default"]).Defaults["controller"]);
+            Assert.Same(DebugRoute.Singleton, routes[2]);
+            foreach (Route route in routes)
+            {
+                IHttpHandlerOf(route);
+            }
+        }
+
+        private static void IHttpHandlerOf(Route route)
+        {
+            RequestContext request = new RequestContext(new Midebex.Enterprise.Portal.MVC.Utilities.MvcFakes.FakeHttpContext("~/Portal/Index", "GET", null, null, null, null, null), new RouteData());
+            DebugHttpHandler handler = Assert.IsType<DebugHttpHandler>(route.RouteHandler.GetHttpHandler(request));
+            Assert.Same(request, handler.RequestContext);
+        }
+    }
+}
