@@ -54,5 +54,12 @@ namespace Midebex.Enterprise.Portal.MVC.Utilities.MvcFakes
         {
             get { return _cookies; }
         }
+
+        /// <summary>
+        /// The action invoker asks for request validation; the fake's values are the test's own.
+        /// </summary>
+        public override void ValidateInput()
+        {
+        }
     }
 }
