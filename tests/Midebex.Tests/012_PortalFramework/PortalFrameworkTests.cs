@@ -1,4 +1,8 @@
+using System;
 using System.Collections;
+using System.IO;
+using System.Text;
+using Midebex.Enterprise.PortalFramework;
 using System.Web.Routing;
 using Midebex.Enterprise.Portal.MVC.Utilities.Haack;
 using Haack = Midebex.Enterprise.Portal.MVC.Utilities.Haack;
@@ -23,6 +27,26 @@ namespace Midebex.Tests.PortalFramework
             Assert.Contains("<div id=\"div_PFS_MENU1_0\" class=\"subMenu\">", html);
             Assert.Contains("<a href=\"/Portal\">Quote list</a></li>", html);
             Assert.IsNotType<NavigationServicesForTCom>(NavigationServicesFactory.GetInstance("ITU"));
+        }
+
+        [Fact]
+        public void ThemeResourcesComeFromThePathSetting()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(folder, "theme/ITU/stylesheets"));
+            File.WriteAllText(Path.Combine(folder, "theme/ITU/stylesheets/PFS-Style.css"), "body { color: red; }");
+
+            object css = ConfiguredDomain.Run("<configuration><appSettings><add key=\"PortalFramework.PullResourcesFromPath\" value=\"" + folder + "\"/></appSettings></configuration>", ReadStyleSheet);
+
+            Assert.Equal("\n/* /theme/ITU/stylesheets/PFS-Style.css */\nbody { color: red; }", css);
+            Directory.Delete(folder, true);
+        }
+
+        private static void ReadStyleSheet()
+        {
+            MemoryStream target = new MemoryStream();
+            PortalWebResource.GetFileOrResourceContents("PortalWebResource.axd?n=/theme/ITU/stylesheets/PFS-Style.css", target);
+            AppDomain.CurrentDomain.SetData("result", Encoding.UTF8.GetString(target.ToArray()));
         }
 
         [Fact]
