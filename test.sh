@@ -1,6 +1,7 @@
 #!/bin/bash
-# Builds the solution and runs every test (under Mono).
+# Builds the whole solution (examples and stand-ins too) and runs every test (under Mono).
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
-dotnet test Midebex.sln "$@"
+dotnet build Midebex.sln
+dotnet test Midebex.sln --no-build "$@"
