@@ -2,6 +2,7 @@
 # Starts or stops the example portal site on 127.0.0.1: fastcgi-mono-server4 serves this folder (run
 # in it, so the relative paths of web.config resolve here), nginx in front of it.
 #   site.sh start [port]    (after dotnet build Midebex.sln; port 8085 by default)
+#   site.sh start port webstate [sql port]   (breadcrumbs in WebState, SQL Server stand-in on 14330 by default)
 #   site.sh stop [port]
 set -e
 cd "$(dirname "$0")"
@@ -14,6 +15,14 @@ start)
   [ -d node_modules ] || npm install --no-audit --no-fund --silent
   # The user store folder (HKLM ... PortalBypassDir), set by the user store example.
   mono ../UserStoreExample/bin/Debug/net48/UserStoreExample.exe ../UserStore > /dev/null
+  if [ "$3" = webstate ]; then
+    # WebState mode: served from a linked copy whose definition says webstate, on the SQL stand-in's port.
+    site=$PWD
+    rm -rf "$run/site" && cp -as "$site/." "$run/site" && cd "$run/site"
+    rm web.config App_Data/PortalDefinition.xml
+    sed "s/127.0.0.1,14330/127.0.0.1,${4:-14330}/" "$site/web.config" > web.config
+    sed "s/>session</>webstate</" "$site/App_Data/PortalDefinition.xml" > App_Data/PortalDefinition.xml
+  fi
   cat > "$run/nginx.conf" <<CONF
 worker_processes 1;
 pid $run/nginx.pid;
@@ -43,7 +52,7 @@ CONF
 stop)
   [ -f "$run/nginx.pid" ] && nginx -c "$run/nginx.conf" -s stop || true
   [ -f "$run/fastcgi.pid" ] && kill "$(cat "$run/fastcgi.pid")" 2>/dev/null || true
-  rm -f "$run/fastcgi.pid"
+  rm -rf "$run/fastcgi.pid" "$run/site"
   ;;
 *)
   echo "usage: $0 start|stop [port]" >&2; exit 2

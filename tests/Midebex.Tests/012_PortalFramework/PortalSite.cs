@@ -15,9 +15,19 @@ namespace Midebex.Tests.PortalFramework
     {
         public static readonly string Folder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../examples/PortalSite"));
         private readonly int port;
+        private readonly string mode;
 
-        public PortalSite()
+        /// <summary>The host name the requests use.</summary>
+        public string Host = "127.0.0.1";
+
+        public PortalSite() : this("")
         {
+        }
+
+        /// <summary>The site in a mode of site.sh, e.g. "webstate 14330".</summary>
+        internal PortalSite(string mode)
+        {
+            this.mode = mode;
             port = FreePortPair();
             Site("start");
             for (int i = 0; i < 120 && Get("/Help.htm", new CookieContainer()).Status != 200; i++)
@@ -31,7 +41,7 @@ namespace Midebex.Tests.PortalFramework
 
         public string BaseUrl
         {
-            get { return "http://127.0.0.1:" + port; }
+            get { return "http://" + Host + ":" + port; }
         }
 
         /// <summary>A browser's GET that keeps the cookies of the given jar and does not follow redirects.</summary>
@@ -53,7 +63,7 @@ namespace Midebex.Tests.PortalFramework
 
         private void Site(string command)
         {
-            using (Process p = Process.Start(new ProcessStartInfo("bash", "site.sh " + command + " " + port) { WorkingDirectory = Folder, UseShellExecute = false }))
+            using (Process p = Process.Start(new ProcessStartInfo("bash", "site.sh " + command + " " + port + " " + mode) { WorkingDirectory = Folder, UseShellExecute = false }))
                 p.WaitForExit();
         }
 

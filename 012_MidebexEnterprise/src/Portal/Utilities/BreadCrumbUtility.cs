@@ -64,10 +64,7 @@ namespace Midebex.Enterprise.Portal.Utilities
 		/// <returns>Instance of ArrayList class repersenting the list of BreadCrumbItem objects.</returns>
 		public static ArrayList getBreadCrumbArrayList( string bCStringList )
 		{
-			// The input is encoded before it is parsed; the XML loaded below is this encoded text,
-			// not the raw string.
-			string tempStr = StringUtility.HtmlEncodeLikeDotnet4( bCStringList );
-			byte[] buffer = Encoding.UTF8.GetBytes( tempStr );
+			byte[] buffer = Encoding.UTF8.GetBytes( bCStringList );
 
 			Stream strm   = new MemoryStream( buffer );
 			// An empty input gives null, while an empty list is only ever written as "".

@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using System.Web;
 namespace Midebex.Enterprise.Portal.Utilities
 {
     /// <summary>
@@ -9,10 +10,14 @@ namespace Midebex.Enterprise.Portal.Utilities
     public class DynamicWebstateDllLoader
     {
         /// <summary>
-        /// Shared by every caller in the process and created on the first SetState or GetState
-        /// call.
+        /// One per request (the browser session of its WebState cookie), created on the request's
+        /// first SetState or GetState call.
         /// </summary>
-        static object ws; //webstate
+        static object ws //webstate
+        {
+            get { return HttpContext.Current.Items["PortalFramework.WebState"]; }
+            set { HttpContext.Current.Items["PortalFramework.WebState"] = value; }
+        }
         static Type t; //type of ws
 
         /// <summary>
@@ -61,7 +66,7 @@ namespace Midebex.Enterprise.Portal.Utilities
 
         public static void SetState(string container, string attrib, string val)
         {
-            if (ws == null && t == null)
+            if (ws == null)
             {
                 InvokeConstructor();
             }
@@ -83,7 +88,7 @@ namespace Midebex.Enterprise.Portal.Utilities
 
         public static string GetState(string container, string attrib)
         {
-            if (ws == null && t == null)
+            if (ws == null)
             {
                 InvokeConstructor();
             }

@@ -104,9 +104,8 @@ namespace Midebex.Enterprise.Portal.Utilities
             else
                 sessionStateManager = MenuController.sessionState.Session;
 
-            // This overwrites the "defaultContainer" initial value with whatever the attribute
-            // lookup returns, even when SessionStateManager is absent.
-            wsContainerName = XmlUtility.GetAttributeText(_xdoc.SelectSingleNode("//SessionStateManager"), "container");
+            // Without a container attribute the "defaultContainer" initial value stays.
+            wsContainerName = XmlUtility.GetAttributeText(_xdoc.SelectSingleNode("//SessionStateManager"), "container") ?? wsContainerName;
         }
         /// <summary>
         /// Returns a hash code for the loaded portal configuration document.
