@@ -4,6 +4,7 @@
 <head runat="server"><title>Portal site</title></head>
 <body>
 <form id="form1" runat="server">
+<script type="text/javascript" src="PortalWebResource.axd?n=/theme/ITU/scripts/jquery.dynatabs.js"></script>
 <ul class="tabs" id="pfsTabs"></ul>
 <div class="tabcontents" id="pfsTabContents"><div id="pfsOverview">
 <h1>Welcome</h1>

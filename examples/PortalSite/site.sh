@@ -20,7 +20,7 @@ start)
     site=$PWD
     rm -rf "$run/site" && cp -as "$site/." "$run/site" && cd "$run/site"
     rm web.config App_Data/PortalDefinition.xml
-    sed "s/127.0.0.1,14330/127.0.0.1,${4:-14330}/" "$site/web.config" > web.config
+    sed -e "s/127.0.0.1,14330/127.0.0.1,${4:-14330}/" -e "s|\.\./\.\./stubs/|$site/../../stubs/|" "$site/web.config" > web.config
     sed "s/>session</>webstate</" "$site/App_Data/PortalDefinition.xml" > App_Data/PortalDefinition.xml
   fi
   cat > "$run/nginx.conf" <<CONF
