@@ -3,6 +3,7 @@
 # in it, so the relative paths of web.config resolve here), nginx in front of it.
 #   site.sh start [port]    (after dotnet build Midebex.sln; port 8085 by default)
 #   site.sh start port webstate [sql port]   (breadcrumbs in WebState, SQL Server stand-in on 14330 by default)
+#   site.sh start port anonymous   (the definition allows anonymous access)
 #   site.sh stop [port]
 set -e
 cd "$(dirname "$0")"
@@ -15,13 +16,18 @@ start)
   [ -d node_modules ] || npm install --no-audit --no-fund --silent
   # The user store folder (HKLM ... PortalBypassDir), set by the user store example.
   mono ../UserStoreExample/bin/Debug/net48/UserStoreExample.exe ../UserStore > /dev/null
-  if [ "$3" = webstate ]; then
+  if [ "$3" = webstate ] || [ "$3" = anonymous ]; then
     # WebState mode: served from a linked copy whose definition says webstate, on the SQL stand-in's port.
+    # Anonymous mode: the copy's definition allows anonymous access.
     site=$PWD
     rm -rf "$run/site" && cp -as "$site/." "$run/site" && cd "$run/site"
     rm web.config App_Data/PortalDefinition.xml
     sed -e "s/127.0.0.1,14330/127.0.0.1,${4:-14330}/" -e "s|\.\./\.\./stubs/|$site/../../stubs/|" "$site/web.config" > web.config
-    sed "s/>session</>webstate</" "$site/App_Data/PortalDefinition.xml" > App_Data/PortalDefinition.xml
+    if [ "$3" = webstate ]; then
+      sed "s/>session</>webstate</" "$site/App_Data/PortalDefinition.xml" > App_Data/PortalDefinition.xml
+    else
+      sed "s|^  <SessionStateManager|  <AnonymousAccess>true</AnonymousAccess>\n&|" "$site/App_Data/PortalDefinition.xml" > App_Data/PortalDefinition.xml
+    fi
   fi
   cat > "$run/nginx.conf" <<CONF
 worker_processes 1;
