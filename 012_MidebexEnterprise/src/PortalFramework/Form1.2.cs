@@ -32,8 +32,8 @@ namespace Midebex.Enterprise.PortalFramework
                     if (tvPortalDefinition.Nodes["Root"].Nodes[i].ImageKey == "Tab")
                     {
                         ToolbarTreeNode = new TreeNode("Toolbar Buttons");
-                        ToolbarTreeNode.ImageKey = "Toolbar";
-                        ToolbarTreeNode.SelectedImageKey = "Toolbar";
+                        ToolbarTreeNode.ImageKey = "ToolBar";
+                        ToolbarTreeNode.SelectedImageKey = "ToolBar";
                         ToolbarTreeNode.Name = "Toolbar_Root";
                         tvPortalDefinition.Nodes["Root"].Nodes.Insert(0, ToolbarTreeNode);
                         break;
@@ -45,8 +45,8 @@ namespace Midebex.Enterprise.PortalFramework
             if (ToolbarTreeNode == null)
             {
                 ToolbarTreeNode = new TreeNode("Toolbar Buttons");
-                ToolbarTreeNode.ImageKey = "Toolbar";
-                ToolbarTreeNode.SelectedImageKey = "Toolbar";
+                ToolbarTreeNode.ImageKey = "ToolBar";
+                ToolbarTreeNode.SelectedImageKey = "ToolBar";
                 ToolbarTreeNode.Name = "Toolbar_Root";
                 tvPortalDefinition.Nodes["Root"].Nodes.Insert(0, ToolbarTreeNode);
             }
@@ -141,14 +141,11 @@ namespace Midebex.Enterprise.PortalFramework
                     Count++;
                 }
             }
-            // The 'Count' of actual tab entries is discarded here; the copy length comes from the
-            // full array size minus one. With 4 root children (toolbar plus 3 tabs) the array
-            // holds 4 rows and 3 are copied, so the last row is dropped. With 0 children this
-            // creates an array of length -1 and throws.
-            Count = VarIndexTab.GetLength(0);
-            string[,] buildArray = new string[Count - 1, 2];
+            // Count is the number of root children other than the toolbar group, so every tab is
+            // copied whether or not the portal has a toolbar group.
+            string[,] buildArray = new string[Count, 2];
 
-            for (int y = 0; y < Count - 1; y++)
+            for (int y = 0; y < Count; y++)
             {
                 buildArray[y, 0] = VarIndexTab[y, 0];
                 buildArray[y, 1] = VarIndexTab[y, 1];
@@ -346,11 +343,11 @@ namespace Midebex.Enterprise.PortalFramework
                 {
 
                     xmlFilePath = SaveDialog.FileName;
-                    // This is the index just past the last backslash. For "C:\x\P.xml" it is 5, so
-                    // the Substring calls below give the folder "C:\x\" with its trailing slash.
+                    // This is the index just past the last slash or backslash. For "C:\x\P.xml" it is
+                    // 5, so the calls below give the folder "C:\x\" with its trailing slash.
                     // The variable xmlFileNameOnly actually holds that folder.
-                    xmlPathLength = xmlFilePath.LastIndexOf("\\") + 1;
-                    string xmlFileNameOnly = xmlFilePath.Substring(0, xmlFilePath.LastIndexOf("\\") + 1);
+                    xmlPathLength = Util.RightMostSlashPos(xmlFilePath);
+                    string xmlFileNameOnly = Util.GetPathFromFn(xmlFilePath);
                     xml = PDFUtility.SerializeObject(_portalDefinition);
                     bool success = true;
                     string appPathDisplay = string.Empty;
@@ -445,7 +442,7 @@ namespace Midebex.Enterprise.PortalFramework
 
             // Only the folder picked in the dialog is used. The file name is always rebuilt as
             // portal name + "PortalDDMenu.inc", and a cancelled dialog still writes the file.
-            string SavedFile = saveFileDialog1.FileName.Substring(0, saveFileDialog1.FileName.LastIndexOf("\\") + 1) + lblPortal.Text + "PortalDDMenu" + fileExtension;
+            string SavedFile = Util.GetPathFromFn(saveFileDialog1.FileName) + lblPortal.Text + "PortalDDMenu" + fileExtension;
             File.WriteAllText(SavedFile, DropdowntHtml);
 
 
@@ -496,7 +493,7 @@ namespace Midebex.Enterprise.PortalFramework
 
                 // As with the drop-down, any name the user typed is replaced by the fixed name,
                 // and only the chosen folder is kept.
-                string SavedMenuFile = saveFileDialog1.FileName.Substring(0, saveFileDialog1.FileName.LastIndexOf("\\") + 1) + lblPortal.Text + "PortalMenu" + fileExtension;
+                string SavedMenuFile = Util.GetPathFromFn(saveFileDialog1.FileName) + lblPortal.Text + "PortalMenu" + fileExtension;
                 File.WriteAllText(SavedMenuFile, MenuHtml);
             }
         }
@@ -544,7 +541,7 @@ namespace Midebex.Enterprise.PortalFramework
                 saveFileDialog1.FileName = lblPortal.Text + "PortalBanner" + fileExtension;
                 saveFileDialog1.ShowDialog();
 
-                string SavedMenuFile = saveFileDialog1.FileName.Substring(0, saveFileDialog1.FileName.LastIndexOf("\\") + 1) + lblPortal.Text + "PortalBanner" + fileExtension;
+                string SavedMenuFile = Util.GetPathFromFn(saveFileDialog1.FileName) + lblPortal.Text + "PortalBanner" + fileExtension;
                 File.WriteAllText(SavedMenuFile, MenuHtml);
             }
         }
@@ -562,7 +559,7 @@ namespace Midebex.Enterprise.PortalFramework
             saveFileDialog1.Filter = "HTML Files (*.html)|*.html";
             saveFileDialog1.FileName = strFileName + "Menu.html";
             saveFileDialog1.ShowDialog();
-            string appPath = saveFileDialog1.FileName.Substring(0, saveFileDialog1.FileName.LastIndexOf("\\") + 1) + strFileName + "Menu.html";
+            string appPath = Util.GetPathFromFn(saveFileDialog1.FileName) + strFileName + "Menu.html";
             File.WriteAllText(appPath, returnVal["Menu"]);
 
             //Build Banner
@@ -571,7 +568,7 @@ namespace Midebex.Enterprise.PortalFramework
             saveFileDialog1.ShowDialog();
 
 
-            appPath = saveFileDialog1.FileName.Substring(0, saveFileDialog1.FileName.LastIndexOf("\\") + 1) + strFileName + "Banner.html";
+            appPath = Util.GetPathFromFn(saveFileDialog1.FileName) + strFileName + "Banner.html";
             File.WriteAllText(appPath, returnVal["Banner"]);
         }
 

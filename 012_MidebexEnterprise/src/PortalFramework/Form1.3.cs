@@ -542,9 +542,9 @@ namespace Midebex.Enterprise.PortalFramework
             dto.Display = Convert.ToBoolean(tn.Display);
             dto.StyleSheet = Globals.gStyleSheet;
 
-            // The per-role start pages are serialized so LoadPageListBox can merge them into the
-            // role list.
-            string itemData = PDFUtility.SerializeObject<StartPageByRolesFragment>(tn.StartPageByRoles);
+            // The per-role start pages are written as "role==page|..." so LoadPageListBox can merge
+            // them into the role list.
+            string itemData = string.Join("|", tn.StartPageByRoles.Roles.Select(r => r.RoleId + "==" + r.StartPage).ToArray());
 
             string[,] rolesArray = LoadPageListBox(tn.CdId, itemData);
 
@@ -598,9 +598,8 @@ namespace Midebex.Enterprise.PortalFramework
             if (!string.IsNullOrEmpty(Pipestr))
             {
                 rtArr = (string[,])Util.BuildTabStartPageArray(Pipestr);
-                // pipeArrUB is the upper bound, but the loop below uses j < pipeArrUB, so the last
-                // parsed entry is never compared.
-                pipeArrUB = rtArr.GetUpperBound(0);
+                // pipeArrUB is the number of parsed entries, so the loop below compares each one.
+                pipeArrUB = rtArr.GetLength(0);
             }
             else
             {
@@ -661,7 +660,8 @@ namespace Midebex.Enterprise.PortalFramework
                 tn.SplitTitle = false;
             }
 
-            string[,] rolesDeniedArray = (string[,])dto.RtRoleList;
+            // With no roles the dialog gets no role list, and none comes back.
+            string[,] rolesDeniedArray = (string[,])dto.RtRoleList ?? new string[0, 3];
             string pipestr = Util.BuildTabStartPageStringFragment(rolesDeniedArray);
 
             // An empty fragment leaves the previous per-role start pages in place.

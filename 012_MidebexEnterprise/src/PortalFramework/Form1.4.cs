@@ -662,7 +662,7 @@ namespace Midebex.Enterprise.PortalFramework
                 // rebuilt as the portal label plus "PortalMain" plus the extension, whatever name
                 // was typed. The ShowDialog result is not checked, so cancelling still writes, to
                 // the preset name.
-                var parsedOut = saveFileDialog1.FileName.Substring(0, (saveFileDialog1.FileName.LastIndexOf("\\") + 1)) + lblPortal.Text + "PortalMain" + fileExtension;
+                var parsedOut = Util.GetPathFromFn(saveFileDialog1.FileName) + lblPortal.Text + "PortalMain" + fileExtension;
 
                 //Create the Portal Main
                 
@@ -725,7 +725,7 @@ namespace Midebex.Enterprise.PortalFramework
             if (saveDTO.ProductionFormat || saveDTO.RoleBasedHtmlFormat || saveDTO.CreateAspStartPage)
             {
                 //default asp extension
-                if (fileName.IndexOf(".asp", 0) == 0)
+                if (fileName.IndexOf(".asp", 0) == -1)
                 {
                     fileName += ".asp";
                 }
@@ -734,8 +734,8 @@ namespace Midebex.Enterprise.PortalFramework
             else
             {
                 Globals.DeveloperFileExtension = ".html";
-                // As above, the extension is added only when the name begins with a dot.
-                if (fileName.IndexOf(".", 0) == 0)
+                // As above, the extension is added only when the name has none.
+                if (fileName.IndexOf(".", 0) == -1)
                 {
                     fileName += Globals.DeveloperFileExtension;		//setup html as default variable
                 }

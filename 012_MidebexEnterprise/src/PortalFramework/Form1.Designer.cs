@@ -623,7 +623,7 @@ namespace Midebex.Enterprise.PortalFramework
 			// 
 			// imageList1
 			// 
-			this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
+			for (int i = 0; i < 7; i++) this.imageList1.Images.Add((System.Drawing.Image)resources.GetObject("imageList1.Image" + i));
 			this.imageList1.TransparentColor = System.Drawing.Color.Transparent;
 			this.imageList1.Images.SetKeyName(0, "Root");
 			this.imageList1.Images.SetKeyName(1, "Tab");
@@ -767,7 +767,7 @@ namespace Midebex.Enterprise.PortalFramework
 			// 
 			// imageList2
 			// 
-			this.imageList2.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList2.ImageStream")));
+			for (int i = 0; i < 16; i++) this.imageList2.Images.Add((System.Drawing.Image)resources.GetObject("imageList2.Image" + i));
 			this.imageList2.TransparentColor = System.Drawing.Color.Transparent;
 			this.imageList2.Images.SetKeyName(0, "DELETE.BMP");
 			this.imageList2.Images.SetKeyName(1, "OPEN.BMP");

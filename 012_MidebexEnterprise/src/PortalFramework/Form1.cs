@@ -153,9 +153,8 @@ namespace Midebex.Enterprise.PortalFramework
 
         private void contentsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            // Sends F1 so the form's own help handling runs, keeping Help > Contents and the F1
-            // key on one path.
-            SendKeys.Send(@"{F1}");
+            // The help file comes from an optional config item, like the release notes.
+            Util.ShowHelp(Midebex.Enterprise.Portal.Utilities.ConfigFileReader.ReadNonRequiredConfigItem("PortalFramework.ResourceOverride.Help.txt"));
         }
 
         /// <summary>

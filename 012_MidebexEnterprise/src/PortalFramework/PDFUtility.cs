@@ -237,7 +237,9 @@ namespace Midebex.Enterprise.PortalFramework
 				{
 					if (null != sNodes.Item(j))
 					{
-						string localFnToMerge = @sNodes.Item(j).InnerText;
+						// A saved external node (ExNode) holds Name, ToolTip and CdId children; the file
+						// name is the element's own text.
+						string localFnToMerge = @sNodes.Item(j).CreateNavigator().Evaluate("string(text())").ToString();
 						if (@localFnToMerge != string.Empty)
 						{
 							ImportNodes(perms, @localFnToMerge, i, "BuildHTML", appPath);
@@ -657,8 +659,7 @@ namespace Midebex.Enterprise.PortalFramework
 			}
 
 			// Only a role merge copies Permission nodes. They are appended to each host
-			// PermissionGroup whose RoleId equals the first child of a matching group in the
-			// import file.
+			// PermissionGroup whose RoleId equals the RoleId of a group in the import file.
 			if (buildType == "BuildRoleHTML")
 			{
 				for (int i1 = 0; i1 < permissionsList.Count; i1++)
@@ -671,11 +672,10 @@ namespace Midebex.Enterprise.PortalFramework
 					for (int i2 = 0; i2 < exportPermGroupList.Count; i2++)
 					{
 						XmlNode permGroup = exportPermGroupList[i2];
-						XmlNode exportXPath = permGroup.FirstChild;
+						XmlNode exportXPath = permGroup.SelectSingleNode(@"RoleId");
 						XmlNodeList permNodeList = permGroup.SelectNodes("Permission");
 
-						// The first child of the imported group is compared, which assumes RoleId
-						// is written first in each PermissionGroup.
+						// The RoleId of the imported group is compared with the host group's.
 						if (exportXPath != null && exportXPath.InnerText == thisXPath.InnerText)
 						{
 							XmlNode nodeToImport = thisXPath.ParentNode;
@@ -1375,7 +1375,7 @@ namespace Midebex.Enterprise.PortalFramework
 
 		public void ShowAboutPage()
 		{
-			BuildNumber.GetBuildNumber();
+			new AboutPage(BuildNumber.GetBuildNumber()).ShowDialog();
 		}
 
 

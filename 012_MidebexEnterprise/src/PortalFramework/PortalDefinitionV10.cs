@@ -1159,7 +1159,9 @@ namespace Midebex.Enterprise.PortalFramework
                 {
                     if ((orphans.Item(j) != null))
                     {
-                        string orphanName = orphans.Item(j).InnerText;
+                        // The file name is the element's own text; Name, ToolTip and CdId are its
+                        // children.
+                        string orphanName = orphans.Item(j).CreateNavigator().Evaluate("string(text())").ToString();
                         // FiletoAdd entries with no text are skipped. Only named files are
                         // imported.
                         if (orphanName != string.Empty)
