@@ -3,4 +3,6 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+# The portal definition builder's tests open windows: without a display they run under Xvfb.
+[ -n "${DISPLAY:-}" ] || exec xvfb-run -a "$0" "$@"
 dotnet test Midebex.sln "$@"
