@@ -45,7 +45,8 @@ namespace Midebex.Tests.PortalDefinitionBuilder
             answered.Add(modal);
             // A file dialog's window is shown again for the next file, so once hidden it is new again.
             modal.VisibleChanged += delegate { if (!modal.Visible) answered.Remove(modal); };
-            answers.Dequeue()(modal);
+            // Answered from the window's own queue, so the timer can answer a window the answer opens.
+            modal.BeginInvoke(answers.Dequeue(), modal);
         }
 
         /// <summary>Queues answers for the modal windows the next action opens, in order.</summary>
@@ -63,11 +64,16 @@ namespace Midebex.Tests.PortalDefinitionBuilder
         /// <summary>A menu item (by its text) or a toolbar button (by its tool tip), clicked.</summary>
         public static void Click(Form1 form, string item)
         {
-            ToolStripItem found = Items(form.Controls.OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()))
-                .First(i => i.Text.Replace("&", "").TrimEnd('.') == item || i.ToolTipText == item);
+            ToolStripItem found = Item(form, item);
             Assert(found.Enabled, item + " is disabled");
             found.PerformClick();
             Application.DoEvents();
+        }
+
+        public static ToolStripItem Item(Form1 form, string item)
+        {
+            return Items(form.Controls.OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()))
+                .First(i => i.Text.Replace("&", "").TrimEnd('.') == item || i.ToolTipText == item);
         }
 
         static IEnumerable<ToolStripItem> Items(IEnumerable<ToolStripItem> items)

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Midebex.Enterprise.PortalFramework;
@@ -92,7 +93,198 @@ namespace Midebex.Tests.PortalDefinitionBuilder
             Click(form, "Open");
             Assert(ViewXml(form) == before, "opened again changed");
             Assert(Tree(form).Nodes[0].Nodes[0].Text == "Toolbar Buttons" && Tree(form).Nodes[0].Nodes[0].Nodes[0].Text == "Print", "toolbar group");
+            // The toolbar group is guarded as before saving: it cannot be deleted.
+            Select(form, "Home");
+            Select(form, "Toolbar Buttons");
+            Assert(!Item(form, "Delete").Enabled, "toolbar group can be deleted");
+            // A name already taken is refused; the dialog stays open for another.
+            Answer(f => { Fill("OKButton", "txtName", "Print")(f); Fill("OKButton", "txtName", "Mail")(f); }, Press("OK"));
+            Click(form, "Toolbar");
+            Assert(Nodes(Tree(form).Nodes).Count(n => n.Text == "Mail") == 1, "icon not added after opening");
             Assert(AllAnswered, "a dialog did not open");
+            form.Close();
+        }
+    
+        /// <summary>The external node's file, where the tool looks for it: under the saved definition's drive.</summary>
+        static void SharedNodes(string dir)
+        {
+            string xmlDir = Path.Combine(dir, "project area", "DynamicPortal", "bin", "xml");
+            Directory.CreateDirectory(xmlDir);
+            File.WriteAllText(Path.Combine(xmlDir, "SharedExportNode.xml"), "<Portal><Tab><Name>Shared</Name><CdId>00000000-0000-0000-0000-000000000000</CdId>" +
+                "<Page><Name>Shared report</Name><Url>shared.htm</Url><CdId>S1</CdId><Visible>false</Visible></Page></Tab>" +
+                "<Permissions><PermissionGroup><StartPageByRole /><RoleId>ADM</RoleId><Permission><CdId>S1</CdId>" +
+                "<XPath>//Page[CdId = 'S1']/Visible/textNode()</XPath><ControlType>P</ControlType></Permission></PermissionGroup></Permissions></Portal>");
+        }
+
+        [Fact]
+        public void DeveloperSaveWritesBannerMenuDropDownAndMainPage()
+        {
+            Run(DeveloperSave);
+        }
+
+        static void DeveloperSave()
+        {
+            string dir = NewFolder();
+            SharedNodes(dir);
+            Form1 form = NewPortal();
+            Select(form, "Demo");
+            Answer(Fill("cmdOK", "chkDDMenusAll", "true"));
+            Click(form, "Properties");
+
+            // Developer format: the definition, banner, menu, drop-down and portal main page.
+            Answer(f => { Press("rbDeveloperDormat")(f); Press("btnOK")(f); }, Choose(dir), Choose(dir), Choose(dir), Choose(dir), Choose(dir));
+            Click(form, "Save");
+            string banner = File.ReadAllText(Path.Combine(dir, "DemoPortalBanner.html"));
+            string menu = File.ReadAllText(Path.Combine(dir, "DemoPortalMenu.html"));
+            string dropDown = File.ReadAllText(Path.Combine(dir, "DemoPortalDDMenu.inc"));
+            string main = File.ReadAllText(Path.Combine(dir, "DemoPortalMain.html"));
+            Assert(banner.Contains(">Home</a>") && banner.Contains("print.gif") && banner.EndsWith("\r\n"), banner);
+            Assert(menu.Contains(">Reports</div>") && menu.Contains("href=\"summary.htm\"") && menu.Contains(">Shared report</a>"), menu);
+            Assert(dropDown.Contains(">Summary</a>") && dropDown.Contains(">Shared report</a>"), dropDown);
+            Assert(main.Contains("<title>Demo</title>") && main.Contains("cols='173,*'") && !main.Contains("lblPortal.Caption"), main);
+            Assert(AllAnswered, "a dialog did not open");
+            form.Close();
+        }
+
+        [Fact]
+        public void RolesAndPermissionsAreSavedWithTheirRoleFiles()
+        {
+            Run(RolesAndPermissions);
+        }
+
+        static void RolesAndPermissions()
+        {
+            string dir = NewFolder();
+            SharedNodes(dir);
+            Form1 form = NewPortal();
+            ComboBox roles = Control<ComboBox>(form, "cmbRole");
+            foreach (string role in new[] { "ADM", "USR", "TMP" })
+            {
+                Answer(Fill("OKButton", "txtNewRole", role, "txtStartPage", role.ToLower() + ".htm"));
+                Control<Button>(form, "btnNewRole").PerformClick();
+            }
+            roles.Text = "TMP";
+            Answer(Press("Yes"));
+            Control<Button>(form, "btnDeleteRole").PerformClick();
+            Assert(roles.Items.Count == 2, "role not deleted");
+
+            // ADM: the tab with its children (by the toolbar button) and the icon (by drag and drop);
+            // then the page taken out again.
+            roles.SelectedItem = "ADM";
+            Select(form, "Home");
+            Answer(Press("Yes"));
+            Click(form, "Add to Permission");
+            Select(form, "Print");
+            Drop(Control<TreeView>(form, "treeRoleCode"), Tree(form).SelectedNode);
+            TreeView roleTree = Control<TreeView>(form, "treeRoleCode");
+            roleTree.SelectedNode = Nodes(roleTree.Nodes).First(n => n.Text == "Summary");
+            Answer(Press("Yes"));
+            Click(form, "Remove From Permission");
+            // USR: the page, which brings its menu and tab.
+            roles.SelectedItem = "USR";
+            Select(form, "Summary");
+            Click(form, "Add to Permission");
+            Assert(Nodes(roleTree.Nodes).Select(n => n.Text).SequenceEqual(new[] { "Demo", "ToolBar Buttons", "Home", "Reports", "Summary" }), "USR tree");
+
+            Answer(f => { Press("rbRoleBasedHtml")(f); Press("btnOK")(f); }, Choose(dir), Choose(dir), Choose(dir), Choose(dir), Choose(dir), Choose(dir));
+            Click(form, "Save");
+            string admMenu = File.ReadAllText(Path.Combine(dir, "DemoADMMenu.html"));
+            string usrMenu = File.ReadAllText(Path.Combine(dir, "DemoUSRMenu.html"));
+            Assert(admMenu.Contains(">Reports</div>") && !admMenu.Contains(">Summary</a>") && admMenu.Contains(">Shared report</a>"), admMenu);
+            Assert(usrMenu.Contains(">Reports</div>") && usrMenu.Contains(">Summary</a>") && !usrMenu.Contains(">Shared report</a>"), usrMenu);
+            Assert(File.ReadAllText(Path.Combine(dir, "DemoADMBanner.html")).Contains("print.gif"), "ADM banner");
+            Assert(!File.ReadAllText(Path.Combine(dir, "DemoUSRBanner.html")).Contains("print.gif"), "USR banner");
+            Assert(File.ReadAllText(Path.Combine(dir, "DemoPortalMain.asp")).Contains("<%=portalHTMLFileName%>Menu.html"), "main page");
+
+            Answer(Choose(Path.Combine(dir, "DemoPortalDefinition.xml")));
+            Click(form, "Open");
+            string xml = ViewXml(form);
+            Assert(Regex.Matches(xml, "<PermissionGroup>").Count == 2 && xml.Contains("<StartPageByRole>adm.htm</StartPageByRole>") && xml.Contains("ToolBar/Icon[CdId"), xml);
+            Assert(roles.Text == "ADM" && Control<TextBox>(form, "txtRoleStartPage").Text == "adm.htm", "role start page");
+            Assert(AllAnswered, "a dialog did not open");
+            form.Close();
+        }
+
+        /// <summary>A node dragged from the definition tree and dropped on the role tree.</summary>
+        static void Drop(TreeView target, TreeNode node)
+        {
+            System.Windows.Forms.DataObject data = new System.Windows.Forms.DataObject(node);
+            typeof(Control).GetMethod("OnDragDrop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(target, new object[] { new DragEventArgs(data, 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move) });
+        }
+
+        [Fact]
+        public void TabIsExportedAndImportedAndNodesAreExported()
+        {
+            Run(ExportAndImport);
+        }
+
+        static void ExportAndImport()
+        {
+            string dir = NewFolder();
+            Form1 form = NewPortal();
+            Answer(Fill("btnOK"), Choose(dir), Choose(dir));
+            Click(form, "Save");
+            Answer(Choose(Path.Combine(dir, "DemoPortalDefinition.xml")));
+            Click(form, "Open");
+
+            Answer(Press("OKButton"), Choose(dir));
+            Click(form, "Export Tabs");
+            string tabFile = Directory.GetFiles(dir, "*HomeTabDefinition.xml").Single();
+            Answer(Choose(tabFile));
+            Click(form, "Import Tab");
+            Assert(Nodes(Tree(form).Nodes).Count(n => n.Text == "Home") == 2 && Regex.Matches(ViewXml(form), "<Name>Summary</Name>").Count == 2, "tab not imported");
+
+            Click(form, "Export Nodes");
+            foreach (string ticked in new[] { "Home", "Reports", "Summary" })
+            {
+                Nodes(Tree(form).Nodes).First(n => n.Text == ticked).Checked = true;
+            }
+            Answer(Choose(dir));
+            Click(form, "Save");
+            string nodes = File.ReadAllText(Path.Combine(dir, "DemoExportNode.xml"));
+            Assert(nodes.Contains("<CdId>00000000-0000-0000-0000-000000000000</CdId>") && Regex.IsMatch(nodes, "<Menu>\\s*<Name>Reports</Name>[\\s\\S]*<Name>Summary</Name>[\\s\\S]*</Menu>") && !nodes.Contains("Shared pages"), nodes);
+            Click(form, "Cancel Export");
+
+            // Exit asks before unsaved changes are lost: No keeps the window, Yes closes it.
+            Answer(Press("No"));
+            Click(form, "Exit");
+            Assert(form.Visible, "closed without asking");
+            Answer(Press("Yes"));
+            Click(form, "Exit");
+            Assert(form.IsDisposed, "not closed");
+            Assert(AllAnswered, "a dialog did not open");
+        }
+
+        [Fact]
+        public void HelpShowsContentsReleaseNotesAndAbout()
+        {
+            Run(Help);
+        }
+
+        static void Help()
+        {
+            // Help files are shown by the MONO_HELP_VIEWER program, here one that notes what it was given.
+            string dir = NewFolder();
+            string viewer = Path.Combine(dir, "viewer.sh");
+            string shown = Path.Combine(dir, "shown.txt");
+            File.WriteAllText(viewer, "#!/bin/sh\necho \"$1\" >> " + shown + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + viewer).WaitForExit();
+            Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", viewer);
+            Form1 form = Open();
+            Click(form, "Contents");
+            Click(form, "Release Notes");
+            for (int i = 0; i < 100 && (!File.Exists(shown) || File.ReadAllLines(shown).Length < 2); i++)
+            {
+                System.Threading.Thread.Sleep(50);
+            }
+            Assert(File.ReadAllText(shown) == "Help.txt\nReleaseNotes.txt\n", File.ReadAllText(shown));
+
+            string about = null;
+            Answer(f => { about = f.Text; Press("btOk")(f); });
+            Click(form, "About");
+            Assert(about == "AboutPage build # 1669", about);
+            Assert(form.Text == "Portal Definition Facility v10xR (framed)  build 1669", form.Text);
             form.Close();
         }
     }
