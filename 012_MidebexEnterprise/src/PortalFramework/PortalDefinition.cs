@@ -277,7 +277,7 @@ namespace Midebex.Enterprise.PortalFramework
 
             //if it's a DTD, then add it (at the top) and set it accordingly.
 
-            String assemblyPath = new Uri(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase)).LocalPath;
+            String assemblyPath = System.IO.Path.GetDirectoryName(new Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
 
             if (definition.v12PortalRootProperties.XmlValidation == V12FramelessPortalRootContainerProperties.XML_SourceType.EmdeddedDTD)
             {
@@ -384,7 +384,7 @@ namespace Midebex.Enterprise.PortalFramework
             String tempFile;
             tempFolder = Path.GetTempPath();
             int lastIndexOfSlash, fileLength;
-            lastIndexOfSlash = originalFile.LastIndexOf("\\") + 1;
+            lastIndexOfSlash = originalFile.LastIndexOfAny(new char[] { '\\', '/' }) + 1;
             fileLength = originalFile.Length - lastIndexOfSlash;
             fileName = originalFile.Substring(lastIndexOfSlash, fileLength);
             tempFile = Path.Combine(tempFolder, fileName);
@@ -393,7 +393,7 @@ namespace Midebex.Enterprise.PortalFramework
 
         public String GetCurrentPath()
         {
-            return new Uri(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase)).LocalPath;
+            return System.IO.Path.GetDirectoryName(new Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
         }
 
         /// <summary>

@@ -46,6 +46,19 @@ namespace Midebex.Tests.PortalDefinitionBuilder
             Answer(Fill("OKButton", "txtName", "Print", "txtImageUrl", "print.gif"));
             Click(form, "Toolbar");
 
+            // A second tab moved up, down again and deleted.
+            Select(form, "Demo");
+            Click(form, "New Tab");
+            TreeNode second = Tree(form).Nodes[0].Nodes[2];
+            Tree(form).SelectedNode = second;
+            form.tvPortalDefinition_NodeClick(second);
+            Click(form, "Move Item Up");
+            Assert(Tree(form).SelectedNode.Index == 1 && Tree(form).SelectedNode.Name == second.Name, "not moved up");
+            Click(form, "Move Item Down");
+            Assert(Tree(form).SelectedNode.Index == 2, "not moved down");
+            Click(form, "Delete");
+            Assert(Tree(form).Nodes[0].Nodes.Count == 2, "not deleted");
+
             Select(form, "New Tab");
             Answer(Fill("OKButton", "txtTabName", "Home", "txtTabDescription", "Home tab", "txtDefaultStartPage", "home.htm"));
             Click(form, "Properties");
@@ -185,6 +198,12 @@ namespace Midebex.Tests.PortalDefinitionBuilder
             Select(form, "Summary");
             Click(form, "Add to Permission");
             Assert(Nodes(roleTree.Nodes).Select(n => n.Text).SequenceEqual(new[] { "Demo", "ToolBar Buttons", "Home", "Reports", "Summary" }), "USR tree");
+            Click(form, "View Permission Grid");
+            Assert(Control<DataGridView>(form, "MSFlexGrid").Visible && !roleTree.Visible && Control<DataGridView>(form, "MSFlexGrid").Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow) == 3, "grid");
+            Click(form, "View Permission Grid/Tree");
+            Assert(Control<DataGridView>(form, "MSFlexGrid").Visible && roleTree.Visible, "grid and tree");
+            Click(form, "View Permission Tree");
+            Assert(!Control<DataGridView>(form, "MSFlexGrid").Visible && roleTree.Visible, "tree");
 
             Answer(f => { Press("rbRoleBasedHtml")(f); Press("btnOK")(f); }, Choose(dir), Choose(dir), Choose(dir), Choose(dir), Choose(dir), Choose(dir));
             Click(form, "Save");
@@ -285,6 +304,48 @@ namespace Midebex.Tests.PortalDefinitionBuilder
             Click(form, "About");
             Assert(about == "AboutPage build # 1669", about);
             Assert(form.Text == "Portal Definition Facility v10xR (framed)  build 1669", form.Text);
+            form.Close();
+        }
+    
+        [Fact]
+        public void Version12DefinitionIsValidatedSavedAndLoadedAndTheOtherDialogsOpen()
+        {
+            Run(Version12AndOtherDialogs);
+        }
+
+        static void Version12AndOtherDialogs()
+        {
+            string dir = NewFolder();
+            string fn = Path.Combine(dir, "PortalDefinition.xml");
+            File.WriteAllText(fn, "<Portal><Name>Demo</Name><Description>Demo Portal</Description><PDFVersion>12.0</PDFVersion><LastRevised>x</LastRevised>" +
+                "<PrimaryMenu DisplayDepth=\"3\"><MenuItem DisplayText=\"Home\" Url=\"default.aspx\" AllowedRoles=\"ADM\"><MenuItem DisplayText=\"Reports\" AllowedRoles=\"USR\" /></MenuItem></PrimaryMenu>" +
+                "<SecondaryMenu /><LeftNav Width=\"180\" /><CustomMenu /></Portal>");
+            PortalDefinition definition = PortalDefinition.InitializeFromDefinitionFile(fn);
+            Assert(definition.ValidateXMLAgainstXSD("NoValidation", fn) == "" && definition.ValidateXMLAgainstDTD("NoValidation", fn) == "", "not valid");
+            Assert(definition.rm.GetRolesAsString() == "ADM,USR", definition.rm.GetRolesAsString());
+
+            // Saved with the DTD embedded, loaded again as such, still valid.
+            string saved = Path.Combine(dir, "Saved.xml");
+            definition.v12PortalRootProperties.XmlValidation = V12FramelessPortalRootContainerProperties.XML_SourceType.EmdeddedDTD;
+            PortalDefinition.SaveToFile(definition, definition.mc.GetPrimaryMenuList(), definition.mc.GetSecondaryMenuList(), definition.mc.GetLeftNavList(),
+                definition.mc.GetCustomMenuList(), saved, "today", "builder");
+            PortalDefinition again = PortalDefinition.InitializeFromDefinitionFile(saved);
+            Assert(again.v12PortalRootProperties.XmlValidation == V12FramelessPortalRootContainerProperties.XML_SourceType.EmdeddedDTD, "DTD not embedded");
+            Assert(again.ValidateXMLAgainstDTD("EmdeddedDTD", saved) == "" && again.mc.GetPrimaryMenuList().Count == 1, File.ReadAllText(saved));
+            File.WriteAllText(fn, File.ReadAllText(fn).Replace("<MenuItem DisplayText=\"Reports\"", "<MenuItem"));
+            Assert(definition.ValidateXMLAgainstXSD("NoValidation", fn).Contains("DisplayText"), "missing DisplayText passed");
+
+            Form1 form = Open();
+            PDFUtility util = new PDFUtility();
+            SaveTypeDTO saveType = new SaveTypeDTO();
+            saveType.LblPortalCaption = "Demo";
+            Answer(Press("OKButton"));
+            util.ShowSaveTypeDialog(ref saveType);
+            Assert(saveType.Operation == "ok" && saveType.OutputPortalDefintionFn.EndsWith("DemoPortalDefinition.xml"), saveType.OutputPortalDefintionFn);
+            SecurityFormDTO security = new SecurityFormDTO();
+            Answer(Fill("buttonOk", "textBoxSPVDestinationURL", "http://127.0.0.1/invalid.html"));
+            util.ShowSecurityForm(ref security);
+            Assert(security.DestinationUrl == "http://127.0.0.1/invalid.html", security.DestinationUrl);
             form.Close();
         }
     }
