@@ -773,7 +773,7 @@ namespace Midebex.Enterprise.PortalFramework
                 }
                 // This loop stops at a JSESSIONID entry but changes nothing in the output.
                 var domainName = _portalDefinition.AdvCookieControl;
-                if (domainName != string.Empty)
+                if (!string.IsNullOrEmpty(domainName))
                 {
                     var strArr = domainName.Split(Convert.ToChar(","));
                     for (int counter = 0; counter < strArr.GetLength(0); counter++)

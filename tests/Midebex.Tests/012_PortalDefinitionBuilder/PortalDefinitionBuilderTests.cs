@@ -198,6 +198,15 @@ namespace Midebex.Tests.PortalDefinitionBuilder
             Select(form, "Summary");
             Click(form, "Add to Permission");
             Assert(Nodes(roleTree.Nodes).Select(n => n.Text).SequenceEqual(new[] { "Demo", "ToolBar Buttons", "Home", "Reports", "Summary" }), "USR tree");
+            // ADM's start page on the Home tab, set in the tab dialog's role list and shown there again.
+            Select(form, "Home");
+            Answer(f => { Control<DataGridView>(f, "gridRoles").Rows[0].Cells[2].Value = "admhome.htm"; Press("OKButton")(f); });
+            Click(form, "Properties");
+            object shownStartPage = null;
+            Answer(f => { shownStartPage = Control<DataGridView>(f, "gridRoles").Rows[0].Cells[2].Value; Press("UICancelButton")(f); });
+            Click(form, "Properties");
+            Assert((string)shownStartPage == "admhome.htm", "tab start page shown as " + shownStartPage);
+
             Click(form, "View Permission Grid");
             Assert(Control<DataGridView>(form, "MSFlexGrid").Visible && !roleTree.Visible && Control<DataGridView>(form, "MSFlexGrid").Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow) == 3, "grid");
             Click(form, "View Permission Grid/Tree");
@@ -218,7 +227,7 @@ namespace Midebex.Tests.PortalDefinitionBuilder
             Answer(Choose(Path.Combine(dir, "DemoPortalDefinition.xml")));
             Click(form, "Open");
             string xml = ViewXml(form);
-            Assert(Regex.Matches(xml, "<PermissionGroup>").Count == 2 && xml.Contains("<StartPageByRole>adm.htm</StartPageByRole>") && xml.Contains("ToolBar/Icon[CdId"), xml);
+            Assert(Regex.Matches(xml, "<PermissionGroup>").Count == 2 && xml.Contains("<StartPageByRole>adm.htm</StartPageByRole>") && xml.Contains("ToolBar/Icon[CdId") && xml.Contains("<Role value=\"ADM\">admhome.htm</Role>"), xml);
             Assert(roles.Text == "ADM" && Control<TextBox>(form, "txtRoleStartPage").Text == "adm.htm", "role start page");
             Assert(AllAnswered, "a dialog did not open");
             form.Close();
@@ -230,6 +239,26 @@ namespace Midebex.Tests.PortalDefinitionBuilder
             System.Windows.Forms.DataObject data = new System.Windows.Forms.DataObject(node);
             typeof(Control).GetMethod("OnDragDrop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                 .Invoke(target, new object[] { new DragEventArgs(data, 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move) });
+        }
+
+        [Fact]
+        public void SubPortalSaveWritesItsMainPage()
+        {
+            Run(SubPortalSave);
+        }
+
+        static void SubPortalSave()
+        {
+            string dir = NewFolder();
+            Form1 form = Open();
+            Answer(Fill("OKButton", "txtPortalName", "Sub", "txtPortalDisplayName", "Sub Portal", "chkSubPortal", "true", "txtParentPortal", "Demo", "txtSubPortalFileName", "SubMain"));
+            Click(form, "New");
+            Answer(Fill("btnOK"), Choose(dir), Choose(dir));
+            Click(form, "Save");
+            string main = File.ReadAllText(Path.Combine(dir, "SubMain.asp"));
+            Assert(main.Contains("<title>Sub</title>") && main.Contains("cols='173,*'") && !main.Contains("m_LDAP_roleCode = \"hardrolecode\""), main);
+            Assert(AllAnswered, "a dialog did not open");
+            form.Close();
         }
 
         [Fact]
