@@ -176,12 +176,7 @@ namespace Midebex.Enterprise.EDRS.RoutingService {
                                 // non-null items, so its trailing slots can stay null.
                                 object[] curNameValues = (object[])curAttachment;
                                 if (curNameValues == null || curNameValues[0] == null) continue;
-                                System.Collections.Generic.List<NameValue> itemNameValues = new System.Collections.Generic.List<NameValue>();
-                                foreach (string item in Convert.ToString(curNameValues[1]).Split(','))
-                                {
-                                    if (item.IndexOf(":", StringComparison.Ordinal) > 0) itemNameValues.Add(new NameValue(item.Split(':')[0], item.Split(':')[1]));
-                                }
-                                AttachmentArray[i] = new RecipientAttachment(curNameValues[0].ToString(), itemNameValues.Count > 0 ? itemNameValues.ToArray() : null);
+                                AttachmentArray[i] = ToRecipientAttachment(curNameValues);
                                 i++;
                             }
                             Recipients[0].Attachments = AttachmentArray;
@@ -389,45 +384,13 @@ namespace Midebex.Enterprise.EDRS.RoutingService {
                         if (length > 0)
                         {
                             RecipientAttachment[] AttachmentArray = new RecipientAttachment[length];
-                            int i = 0, countNameValues = 0, indexNameValues = 0;
-                            NameValue[] itemNameValues = new NameValue[0];
+                            int i = 0;
                             foreach (object curAttachment in recipientAttachments)
                             {
-                                // Each attachment is a pair of location and name/value text such
-                                // as "Dept:HR,Type:Memo", which gives two NameValues.
                                 object[] curNameValues = (object[])curAttachment;
                                 if (curNameValues == null) continue;
                                 if (curNameValues[0] == null) continue;
-                                if (curNameValues[1] != null && curNameValues[1].ToString().Length > 0)
-                                {
-                                    string[] itemValues = curNameValues[1].ToString().Split(',');
-                                    countNameValues = 0;
-                                    indexNameValues = 0;
-                                    foreach (string item in itemValues)
-                                    {
-                                        // Only items whose colon is past the first character are
-                                        // counted. "x:1,:2,y" gives a count of 1, because ":2" and
-                                        // "y" are dropped.
-                                        if (item.IndexOf(":", StringComparison.Ordinal) > 0) countNameValues += 1;
-                                    }
-                                    // A fresh array is made for each attachment, so attachments do
-                                    // not share the name/value array built for an earlier one.
-                                    ReDim(ref itemNameValues, countNameValues);
-                                    foreach (string item in itemValues)
-                                    {
-                                        if (item.IndexOf(":", StringComparison.Ordinal) <= 0) continue;
-                                        string[] tmpAttach = item.Split(':');
-                                        // Only the text before and after the first colon is used;
-                                        // in "a:b:c" the "c" part is dropped.
-                                        itemNameValues[indexNameValues] = new NameValue(tmpAttach[0], tmpAttach[1]);
-                                        indexNameValues += 1;
-                                    }
-                                    AttachmentArray[i] = new RecipientAttachment(curNameValues[0].ToString(), itemNameValues);
-                                }
-                                else
-                                {
-                                    AttachmentArray[i] = new RecipientAttachment(curNameValues[0].ToString());
-                                }
+                                AttachmentArray[i] = ToRecipientAttachment(curNameValues);
                                 i++;
                             }
                             Recipients[0].Attachments = AttachmentArray;
@@ -479,6 +442,44 @@ namespace Midebex.Enterprise.EDRS.RoutingService {
             catch (Exception e)
             {
                 throw new System.Exception(e.Message, e);
+            }
+        }
+
+        /// <summary>
+        /// A recipient attachment from the pair a COM client passes: its location and name/value
+        /// text such as "Dept:HR,Type:Memo", which gives two NameValues.
+        /// </summary>
+        private static RecipientAttachment ToRecipientAttachment(object[] curNameValues)
+        {
+            if (curNameValues[1] != null && curNameValues[1].ToString().Length > 0)
+            {
+                string[] itemValues = curNameValues[1].ToString().Split(',');
+                int countNameValues = 0, indexNameValues = 0;
+                NameValue[] itemNameValues = new NameValue[0];
+                foreach (string item in itemValues)
+                {
+                    // Only items whose colon is past the first character are
+                    // counted. "x:1,:2,y" gives a count of 1, because ":2" and
+                    // "y" are dropped.
+                    if (item.IndexOf(":", StringComparison.Ordinal) > 0) countNameValues += 1;
+                }
+                // A fresh array is made for each attachment, so attachments do
+                // not share the name/value array built for an earlier one.
+                ReDim(ref itemNameValues, countNameValues);
+                foreach (string item in itemValues)
+                {
+                    if (item.IndexOf(":", StringComparison.Ordinal) <= 0) continue;
+                    string[] tmpAttach = item.Split(':');
+                    // Only the text before and after the first colon is used;
+                    // in "a:b:c" the "c" part is dropped.
+                    itemNameValues[indexNameValues] = new NameValue(tmpAttach[0], tmpAttach[1]);
+                    indexNameValues += 1;
+                }
+                return new RecipientAttachment(curNameValues[0].ToString(), itemNameValues);
+            }
+            else
+            {
+                return new RecipientAttachment(curNameValues[0].ToString());
             }
         }
 
