@@ -13,8 +13,10 @@ namespace Midebex.Tests.XmlUserStore
         internal static void Use()
         {
             string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UserStore") + Path.DirectorySeparatorChar;
-            Registry.LocalMachine.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Uninstall\Security Portal Support v2")
-                .SetValue("PortalBypassDir", folder);
+            RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Uninstall\Security Portal Support v2");
+            key.SetValue("PortalBypassDir", folder);
+            // Written to Mono's registry file now, for the application domains that read it there.
+            key.Flush();
         }
     }
 }
