@@ -11,6 +11,8 @@ using Xunit;
 
 namespace Midebex.Tests.PortalFramework
 {
+    /// <summary>Not beside the site's tests: copying into the site's bin/ restarts the site and ends its sessions.</summary>
+    [Collection("PortalSite")]
     public class FakeControllerTests
     {
         /// <summary>A portal controller whose action answers with the portal pieces of its ViewData.</summary>
