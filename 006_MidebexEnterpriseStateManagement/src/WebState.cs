@@ -720,9 +720,9 @@ namespace Midebex.Enterprise.StateManagement
 
     private object SoapDeserialize(string strXmlObject)
     {
-      ASCIIEncoding encoding = null;
+      UTF8Encoding encoding = null;
 
-      encoding = new ASCIIEncoding();
+      encoding = new UTF8Encoding();
       byte[] arrByteData = encoding.GetBytes(strXmlObject);
       Stream stream = new MemoryStream(arrByteData);
       SoapFormatter ser = new SoapFormatter();

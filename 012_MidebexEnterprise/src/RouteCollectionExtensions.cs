@@ -43,6 +43,8 @@ public static class RouteCollectionExtensions
   {
     //ignore route
     NamedRoute route = new NamedRoute(name, url, new StopRoutingHandler());
+    //assign route constraint
+    route.Constraints = new RouteValueDictionary(constraints);
     //add ignored route to route collection
     routes.Add(name, route);
   }

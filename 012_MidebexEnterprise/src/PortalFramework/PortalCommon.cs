@@ -359,9 +359,8 @@ namespace Midebex.Enterprise.PortalFramework
                 _context.Response.Cookies["pageWidth"].Value = newWidthValue;
             }
 
-            // A cookie value of "centered" flips the icon to fullwidth. Any other value keeps the
-            // icon chosen from the XML width.
-            if (newWidthValue == "centered") newWidthToSetIcon = "fullwidth";
+            // The icon offers the width that the page does not have.
+            newWidthToSetIcon = newWidthValue == "centered" ? "fullwidth" : "centered";
 
             return "<a id='widthControl' class='widthControl" + newWidthToSetIcon + "' href='javascript:setPageWidth(&quot;" + newWidthToSetIcon + "&quot;);'>Width</a>";
         }

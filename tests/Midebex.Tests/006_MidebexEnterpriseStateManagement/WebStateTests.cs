@@ -115,7 +115,7 @@ namespace Midebex.Tests.StateManagement
             {
                 string[] read = (string[])Run(standIns, ObjectsInEachSerialization);
 
-                Assert.Equal(new[] { "Acme & Sons 1001", "Acme & Sons 1001", "Acme & Sons 1001", "Acme & Sons 1001" }, read);
+                Assert.Equal(new[] { "Zoë Müller & Sons 1001", "Zoë Müller & Sons 1001", "Zoë Müller & Sons 1001", "Zoë Müller & Sons 1001" }, read);
                 Assert.Contains(standIns.WebState.Values, v => v.Name == "Shop.Customer");
             }
         }
@@ -124,7 +124,7 @@ namespace Midebex.Tests.StateManagement
         {
             WebState page = new WebState(ConnectionString);
             page.AppCN = "Shop.";
-            Customer customer = new Customer { Name = "Acme & Sons", QuoteNumber = 1001 };
+            Customer customer = new Customer { Name = "Zoë Müller & Sons", QuoteNumber = 1001 };
             string[] read = new string[4];
             SerializationType[] encodings = { SerializationType.Xml, SerializationType.Soap, SerializationType.Binary };
             for (int i = 0; i < encodings.Length; i++)

@@ -54,24 +54,34 @@ namespace Midebex.Tests.PortalFramework
         {
             RouteCollection routes = new RouteCollection();
             routes.IgnoreRoute("Resources", "{resource}.axd/{*pathInfo}");
+            routes.IgnoreRoute("Secrets", "{file}.txt", new { file = "secret" });
             routes.MapRoute("Default", "{controller}/{action}/{id}", new { controller = "Portal", action = "Index" });
 
+            // The ignored route keeps its constraints: only ~/secret.txt is ignored, no route takes ~/public.txt.
+            Assert.IsType<StopRoutingHandler>(routes.GetRouteData(Context("~/secret.txt")).RouteHandler);
+            Assert.Null(routes.GetRouteData(Context("~/public.txt")));
+
             Haack.RouteDebugger.RewriteRoutesForTesting(routes);
             Haack.RouteDebugger.RewriteRoutesForTesting(routes);
 
-            Assert.Equal(3, routes.Count);
+            Assert.Equal(4, routes.Count);
             Assert.Equal("Default", ((global::RouteDebugger.NamedRoute)routes["Default"]).Name);
             Assert.Equal("Portal", ((Route)routes["Default"]).Defaults["controller"]);
-            Assert.Same(DebugRoute.Singleton, routes[2]);
+            Assert.Same(DebugRoute.Singleton, routes[3]);
             foreach (Route route in routes)
             {
                 IHttpHandlerOf(route);
             }
         }
 
+        private static Midebex.Enterprise.Portal.MVC.Utilities.MvcFakes.FakeHttpContext Context(string url)
+        {
+            return new Midebex.Enterprise.Portal.MVC.Utilities.MvcFakes.FakeHttpContext(url, "GET", null, null, null, null, null);
+        }
+
         private static void IHttpHandlerOf(Route route)
         {
-            RequestContext request = new RequestContext(new Midebex.Enterprise.Portal.MVC.Utilities.MvcFakes.FakeHttpContext("~/Portal/Index", "GET", null, null, null, null, null), new RouteData());
+            RequestContext request = new RequestContext(Context("~/Portal/Index"), new RouteData());
             DebugHttpHandler handler = Assert.IsType<DebugHttpHandler>(route.RouteHandler.GetHttpHandler(request));
             Assert.Same(request, handler.RequestContext);
         }

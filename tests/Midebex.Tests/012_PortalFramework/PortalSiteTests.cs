@@ -9,6 +9,7 @@ using Xunit;
 namespace Midebex.Tests.PortalFramework
 {
     /// <summary>The jobs of the portal framework as the example site serves them to its user (roles AGENT, QUOTE, ADMIN).</summary>
+    [Collection("PortalSite")]
     public class PortalSiteTests : IClassFixture<PortalSite>
     {
         private readonly PortalSite site;
@@ -46,7 +47,15 @@ namespace Midebex.Tests.PortalFramework
             Assert.DoesNotContain("PFS_LNAV_Quotes", html);
             Assert.Contains("width:180px", html);
             Assert.Contains("setFontStyleSheet('large')", html);
-            Assert.Contains("<div id=\"pfsPage\" class=\"fullWidth\">", html);
+            // The width of the definition (centered) until the page width cookie says otherwise; the
+            // control offers the other width.
+            Assert.Contains("<div id=\"pfsPage\" class=\"centered\">", html);
+            Assert.Contains("href='javascript:setPageWidth(&quot;fullwidth&quot;);'", html);
+            CookieContainer fullWidth = new CookieContainer();
+            fullWidth.Add(new Cookie("pageWidth", "fullwidth", "/", "127.0.0.1"));
+            html = site.Get("/Default.aspx", fullWidth).Body;
+            Assert.Contains("<div id=\"pfsPage\" class=\"fullwidth\">", html);
+            Assert.Contains("href='javascript:setPageWidth(&quot;centered&quot;);'", html);
             Assert.Matches("<td id=\"pfsContent\"><form [^>]*id=\"form1\">", html);
         }
 
@@ -93,6 +102,7 @@ namespace Midebex.Tests.PortalFramework
             string tabs = Head(Page("/Default.aspx"));
             Assert.Contains("$.addDynaTab({ tabID: tabDivID, type: 'div', divID: 'pfsOverview', tabTitle: 'Overview' });", tabs);
             Assert.Contains("$.waitFor('#' + refreshTabDivID + ' > li')", tabs);
+            Assert.Contains("append('<li><div id=\"refresh_button\" onClick=\"STA4JS.jq.refreshButtonClick()\"></div></li>');", tabs);
         }
 
         [Fact]
@@ -154,7 +164,8 @@ namespace Midebex.Tests.PortalFramework
         public void SiteMapPageSitemapXmlAndCrawlerLinks()
         {
             string html = Page("/SiteMap.aspx");
-            Assert.Contains("<div class='pfsNavHeaderSiteMap'>Quotes</div></div><div id='tree2' class='PFS_SITEMAP'>", html);
+            // Columns name the menu items' header texts (Quotes has "Quote center").
+            Assert.Contains("<div class='pfsNavHeaderSiteMap'>Quote center</div></div><div id='tree2' class='PFS_SITEMAP'>", html);
             Assert.Contains("<li id=\"PFS_LNAV_Quotes_Quotelist\"><a href=\"/Portal\"", html);
             Assert.Contains("function Expand() {expandTree1();expandTree2();expandTree3();}", html);
             Assert.Contains("<H1>Portal PortalSite Crawler Results </H1>", html);

@@ -629,10 +629,10 @@ namespace Midebex.Enterprise.Portal.Utilities
                 {
                     foreach (MenuItem mi in allItems)
                     {
-                        // Columns are matched to menu items by displayText. Each allowed item with
-                        // that text adds the column once more, so two allowed items with the same
-                        // text list the column twice.
-                        if (mi.displayText == col)
+                        // Columns are matched to menu items by headerText, as the renderers do. Each
+                        // allowed item with that text adds the column once more, so two allowed items
+                        // with the same text list the column twice.
+                        if (mi.headerText == col)
                         {
                             colalist.Add(col);
                         }

@@ -65,7 +65,7 @@ namespace Midebex.Enterprise.Portal.Utilities
             sb.Append("$.waitFor('#' + refreshTabDivID + ' > li').done(function () { \n");
             // The id and callback are placed inside double-quoted HTML attributes within a
             // single-quoted script string. Quotes in either value would end those strings.
-            sb.Append(string.Format("$('#' + refreshTabDivID).append('<li><div id=\"{0}\" onClick=\"{1}\"</div></li>');", _id, _callbackFunction));
+            sb.Append(string.Format("$('#' + refreshTabDivID).append('<li><div id=\"{0}\" onClick=\"{1}\"></div></li>');", _id, _callbackFunction));
             sb.Append("});");
                                                 
             sb.Append("});");
