@@ -271,6 +271,7 @@ namespace Midebex.Enterprise.PortalFramework
             commonDialog.FileName = string.Empty;
             lblPortal.Text = dto.PortalName;
             cmbRole.Enabled = true;
+            TextRolestartPage.Enabled = true;
 
         }
 
@@ -956,15 +957,9 @@ namespace Midebex.Enterprise.PortalFramework
                             Util.ShowExternalNodeDialog(ref dto);
                             if (dto.Operation != null && dto.Operation.Equals("ok", System.StringComparison.OrdinalIgnoreCase))
                             {
-                                // After an edit, an external node keeps only its description and
-                                // URL; the name and CdId are cleared each time.
                                 tvPortalDefinition.SelectedNode.Text = dto.Description;
                                 tempNode.Description = dto.Description;
-                                tempNode.Name = string.Empty;
-                                tempNode.CdId = string.Empty;
                                 ((ExNode)tempNode).Url = dto.Url;
-                                ((ExNode)tempNode).CdId = string.Empty;
-                                ((ExNode)tempNode).Name = string.Empty;
                             }
                         }
                     }

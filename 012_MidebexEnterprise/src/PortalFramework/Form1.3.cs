@@ -729,7 +729,9 @@ namespace Midebex.Enterprise.PortalFramework
                             if (_portalDefinition.Permissions.ItemBelongsToPermissionGroup(role, selectednode.Name) == false)
                             {
                                 _portalDefinition.Permissions.AddPermission(role, n.CdId, lDescription, nodeType);
-                                AddPermissionToGrid(n.CdId, lDescription);
+                                // The grid shows the permissions of the role in cmbRole only.
+                                if (role == cmbRole.Text)
+                                    AddPermissionToGrid(n.CdId, lDescription);
                             } // If
                         }
                     }

@@ -668,7 +668,7 @@ namespace Midebex.Enterprise.PortalFramework
 			dataGridViewCellStyle3.SelectionForeColor = System.Drawing.SystemColors.HighlightText;
 			dataGridViewCellStyle3.WrapMode = System.Windows.Forms.DataGridViewTriState.True;
 			this.MSFlexGrid.RowHeadersDefaultCellStyle = dataGridViewCellStyle3;
-			this.MSFlexGrid.RowTemplate.DefaultCellStyle.ForeColor = System.Drawing.SystemColors.ActiveCaptionText;
+			this.MSFlexGrid.RowTemplate.DefaultCellStyle.ForeColor = System.Drawing.SystemColors.WindowText;
 			this.MSFlexGrid.RowTemplate.Height = 24;
 			this.MSFlexGrid.Size = new System.Drawing.Size(434, 139);
 			this.MSFlexGrid.TabIndex = 1;

@@ -256,8 +256,10 @@ namespace Midebex.Enterprise.PortalFramework
                 currentPortal.Tabs.AddRange(tempTabDefinition.Tabs);
             }
 
-            // The tree is rebuilt from the definition, so imported tabs appear without a reload.
+            // The tree and its toolbar group are rebuilt from the definition, so imported tabs
+            // appear without a reload.
             BuildTree();
+            BuildTreeFromTBButtons();
         }
 
         private void mnuImport_Click(object sender, EventArgs e)

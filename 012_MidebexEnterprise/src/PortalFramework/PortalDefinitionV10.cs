@@ -1266,11 +1266,9 @@ namespace Midebex.Enterprise.PortalFramework
                 }
             }
 
+            // The permission marks show up only in the transformed markup; the portal's tabs stay
+            // as they were.
             string thisXmlDoc = xmlPermissions.OuterXml;
-
-            // Tabs are reloaded from the input XML without the permission marks, so the changes
-            // above show up only in the transformed markup.
-            Tabs = Midebex.Enterprise.PortalFramework.PDFUtility.DeserializeObject<PortalDefinitionV10>(xml).Tabs;
 
             // The menu XSL is loaded here only so that malformed markup throws before any
             // transform runs.

@@ -68,9 +68,9 @@ namespace Midebex.Enterprise.PortalFramework
         {
             Point p = treeRoleCode.PointToClient(new Point(e.X, e.Y));
             TreeNode obj = treeRoleCode.GetNodeAt(p);
-            // GetNodeAt returns null over empty space, so dragging off the nodes clears the
-            // selection and leaves no highlighted drop target.
-            treeRoleCode.SelectedNode = obj; // when you drag over a node, the tree will automatically select it
+            // GetNodeAt returns null over empty space, where the selection stays as it was.
+            if (obj != null)
+                treeRoleCode.SelectedNode = obj; // when you drag over a node, the tree will automatically select it
         }
 
         void treeRoleCode_DragEnter(object sender, DragEventArgs e)
@@ -101,7 +101,8 @@ namespace Midebex.Enterprise.PortalFramework
         {
             Point p = tvPortalDefinition.PointToClient(new Point(e.X, e.Y));
             TreeNode obj = tvPortalDefinition.GetNodeAt(p);
-            tvPortalDefinition.SelectedNode = obj; // when you drag over a node, the tree will automatically select it
+            if (obj != null)
+                tvPortalDefinition.SelectedNode = obj; // when you drag over a node, the tree will automatically select it
         }
 
 		void tvPortalDefinition_DragEnter(object sender, DragEventArgs e)
@@ -180,8 +181,8 @@ namespace Midebex.Enterprise.PortalFramework
 				CreateNewRole(newRoleDTO.RoleName, newRoleDTO.RoleStartPage);
 
 				cmbRole.SelectedIndex = 0;
-				// The combo is first reset to index 0, then pointed at the new role by name.
-				cmbRole.SelectedValue = newRoleDTO.RoleName;
+				// The combo is first reset to index 0, then pointed at the new role's item.
+				cmbRole.SelectedItem = newRoleDTO.RoleName;
 				txtRoleStartPage.Text = newRoleDTO.RoleStartPage;
 
 				// These two items only make sense once at least one role exists.

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -87,6 +88,12 @@ namespace Midebex.Tests.PortalDefinitionBuilder
         {
             string dir = NewFolder();
             Form1 form = NewPortal();
+            // The external node's dialog opens on each double click and keeps the node.
+            Select(form, "Shared pages");
+            Answer(Press("OKButton"), Press("OKButton"));
+            On(Tree(form), "OnDoubleClick", EventArgs.Empty);
+            On(Tree(form), "OnDoubleClick", EventArgs.Empty);
+            Assert(AllAnswered, "external node's dialog not opened again");
             string before = ViewXml(form);
             foreach (string part in new[] { "<Name>Home</Name>", "<Description>Home tab</Description>", "<StartPage>home.htm</StartPage>",
                 "<Name>Reports</Name>", "<Expanded>true</Expanded>", "<Name>Summary</Name>", "<Url>summary.htm</Url>", "<NewWindow>true</NewWindow>",
@@ -171,10 +178,13 @@ namespace Midebex.Tests.PortalDefinitionBuilder
             SharedNodes(dir);
             Form1 form = NewPortal();
             ComboBox roles = Control<ComboBox>(form, "cmbRole");
+            TextBox startPage = Control<TextBox>(form, "txtRoleStartPage");
+            Assert(startPage.Enabled, "role start page box disabled");
             foreach (string role in new[] { "ADM", "USR", "TMP" })
             {
                 Answer(Fill("OKButton", "txtNewRole", role, "txtStartPage", role.ToLower() + ".htm"));
                 Control<Button>(form, "btnNewRole").PerformClick();
+                Assert(roles.Text == role && startPage.Text == role.ToLower() + ".htm", "new role shown as " + roles.Text);
             }
             roles.Text = "TMP";
             Answer(Press("Yes"));
@@ -188,8 +198,16 @@ namespace Midebex.Tests.PortalDefinitionBuilder
             Answer(Press("Yes"));
             Click(form, "Add to Permission");
             Select(form, "Print");
-            Drop(Control<TreeView>(form, "treeRoleCode"), Tree(form).SelectedNode);
             TreeView roleTree = Control<TreeView>(form, "treeRoleCode");
+            // Dragged over the blank part of either tree, the selection stays.
+            foreach (TreeView tree in new[] { roleTree, Tree(form) })
+            {
+                TreeNode selected = tree.SelectedNode;
+                Point blank = tree.PointToScreen(new Point(tree.ClientSize.Width - 5, tree.ClientSize.Height - 5));
+                On(tree, "OnDragOver", new DragEventArgs(null, 0, blank.X, blank.Y, DragDropEffects.Move, DragDropEffects.Move));
+                Assert(tree.SelectedNode == selected, "selection lost over blank space");
+            }
+            Drop(roleTree, Tree(form).SelectedNode);
             roleTree.SelectedNode = Nodes(roleTree.Nodes).First(n => n.Text == "Summary");
             Answer(Press("Yes"));
             Click(form, "Remove From Permission");
@@ -208,7 +226,10 @@ namespace Midebex.Tests.PortalDefinitionBuilder
             Assert((string)shownStartPage == "admhome.htm", "tab start page shown as " + shownStartPage);
 
             Click(form, "View Permission Grid");
-            Assert(Control<DataGridView>(form, "MSFlexGrid").Visible && !roleTree.Visible && Control<DataGridView>(form, "MSFlexGrid").Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow) == 3, "grid");
+            DataGridView grid = Control<DataGridView>(form, "MSFlexGrid");
+            Assert(grid.Visible && !roleTree.Visible && grid.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow) == 3, "grid");
+            DataGridViewCellStyle cell = grid.Rows[0].Cells[0].InheritedStyle;
+            Assert(cell.ForeColor.ToArgb() != cell.BackColor.ToArgb(), "grid text in its background colour");
             Click(form, "View Permission Grid/Tree");
             Assert(Control<DataGridView>(form, "MSFlexGrid").Visible && roleTree.Visible, "grid and tree");
             Click(form, "View Permission Tree");
@@ -216,6 +237,7 @@ namespace Midebex.Tests.PortalDefinitionBuilder
 
             Answer(f => { Press("rbRoleBasedHtml")(f); Press("btnOK")(f); }, Choose(dir), Choose(dir), Choose(dir), Choose(dir), Choose(dir), Choose(dir));
             Click(form, "Save");
+            Assert(!ViewXml(form).Contains("Shared report"), "external node's pages taken into the open portal");
             string admMenu = File.ReadAllText(Path.Combine(dir, "DemoADMMenu.html"));
             string usrMenu = File.ReadAllText(Path.Combine(dir, "DemoUSRMenu.html"));
             Assert(admMenu.Contains(">Reports</div>") && !admMenu.Contains(">Summary</a>") && admMenu.Contains(">Shared report</a>"), admMenu);
@@ -228,17 +250,33 @@ namespace Midebex.Tests.PortalDefinitionBuilder
             Click(form, "Open");
             string xml = ViewXml(form);
             Assert(Regex.Matches(xml, "<PermissionGroup>").Count == 2 && xml.Contains("<StartPageByRole>adm.htm</StartPageByRole>") && xml.Contains("ToolBar/Icon[CdId") && xml.Contains("<Role value=\"ADM\">admhome.htm</Role>"), xml);
-            Assert(roles.Text == "ADM" && Control<TextBox>(form, "txtRoleStartPage").Text == "adm.htm", "role start page");
-            Assert(AllAnswered, "a dialog did not open");
+            Assert(roles.Text == "ADM" && startPage.Text == "adm.htm", "role start page");
+
+            // With the combo on a new role, ticking only ADM in a page's dialog grants the page to ADM alone.
+            Answer(Fill("OKButton", "txtNewRole", "GST", "txtStartPage", "gst.htm"));
+            Control<Button>(form, "btnNewRole").PerformClick();
+            Select(form, "Summary");
+            Answer(f => { CheckedListBox list = Control<CheckedListBox>(f, "lstRoles"); list.SetItemChecked(list.Items.IndexOf("ADM"), true); Press("OKButton")(f); });
+            Click(form, "Properties");
+            Assert(!Nodes(roleTree.Nodes).Any(n => n.Text == "Summary") && grid.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow) == 0, "GST granted");
+            roles.SelectedItem = "ADM";
+            Assert(Nodes(roleTree.Nodes).Any(n => n.Text == "Summary"), "ADM not granted");
+            Answer(Press("Yes"));
             form.Close();
+            Assert(AllAnswered, "a dialog did not open");
         }
 
         /// <summary>A node dragged from the definition tree and dropped on the role tree.</summary>
         static void Drop(TreeView target, TreeNode node)
         {
             System.Windows.Forms.DataObject data = new System.Windows.Forms.DataObject(node);
-            typeof(Control).GetMethod("OnDragDrop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                .Invoke(target, new object[] { new DragEventArgs(data, 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move) });
+            On(target, "OnDragDrop", new DragEventArgs(data, 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move));
+        }
+
+        /// <summary>A control's event, raised as the user's mouse raises it.</summary>
+        static void On(Control target, string method, EventArgs e)
+        {
+            typeof(Control).GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(target, new object[] { e });
         }
 
         [Fact]
@@ -282,6 +320,7 @@ namespace Midebex.Tests.PortalDefinitionBuilder
             Answer(Choose(tabFile));
             Click(form, "Import Tab");
             Assert(Nodes(Tree(form).Nodes).Count(n => n.Text == "Home") == 2 && Regex.Matches(ViewXml(form), "<Name>Summary</Name>").Count == 2, "tab not imported");
+            Assert(Tree(form).Nodes[0].Nodes[0].Text == "Toolbar Buttons" && Tree(form).Nodes[0].Nodes[0].Nodes[0].Text == "Print", "toolbar group after import");
 
             Click(form, "Export Nodes");
             foreach (string ticked in new[] { "Home", "Reports", "Summary" })
