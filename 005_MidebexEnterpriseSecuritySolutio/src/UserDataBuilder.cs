@@ -231,7 +231,7 @@ namespace Midebex.Enterprise.Security.Solutions.XmlUserStore
 			{
 				// "cn=admins,ou=x" gives "admins"; an entry without a cn= part yields an empty
 				// string rather than being dropped.
-				groupsAsNames[i] = Regex.Match(groupsAsStrings[i],@"cn=(\w+),?").Groups[1].ToString();
+				groupsAsNames[i] = Regex.Match(groupsAsStrings[i],@"cn=([^,]+),?",RegexOptions.IgnoreCase).Groups[1].ToString();
 			}
 
 			return groupsAsNames;
