@@ -98,6 +98,15 @@ namespace Midebex.Enterprise.StateManagement
             }
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && _stream != null)
+            {
+                _stream.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         public bool Connect()
         {
             // Server "." names the local machine; for example server "host1" and pipe "state" give
@@ -115,7 +124,11 @@ namespace Midebex.Enterprise.StateManagement
             }
             // The handle was opened with FILE_FLAG_OVERLAPPED, so isAsync must agree with it; the
             // FileStream takes ownership of the handle.
-            _stream = new FileStream(handle, GetFileAccessDirection(this.PipeDirection), BufferSize, false);
+            if (_stream != null)
+            {
+                _stream.Dispose();
+            }
+            _stream = new FileStream(handle, GetFileAccessDirection(this.PipeDirection), BufferSize, true);
             return true;
         }
 
