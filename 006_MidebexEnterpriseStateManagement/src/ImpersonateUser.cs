@@ -37,7 +37,7 @@ namespace Midebex.Enterprise.StateManagement
             {
                 // NEW_CREDENTIALS keeps the local identity and uses the given account only for
                 // outbound network access, so it works for accounts with no local logon right.
-                const int LOGON32_LOGON_NEW_CREDENTIALS = 2;
+                const int LOGON32_LOGON_NEW_CREDENTIALS = 9;
                 const int LOGON32_PROVIDER_DEFAULT = 0;
 
                 if (LogonUser(credentials.Username, credentials.Domain, credentials.Password, LOGON32_LOGON_NEW_CREDENTIALS, LOGON32_PROVIDER_DEFAULT, out _token))
