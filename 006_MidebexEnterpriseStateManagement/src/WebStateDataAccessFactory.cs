@@ -96,15 +96,18 @@ namespace Midebex.Enterprise.StateManagement
                 if (!retVal)
                     throw new Exception("Decryption failed. " + GetErrorMessage(Marshal.GetLastWin32Error()));
 
-                //free the unmanaged buffers
-                if (IntPtr.Zero != inBlob.pbData)
-                    Marshal.FreeHGlobal(inBlob.pbData);
             }
             catch (Exception ex)
             {
                 // The outer wrapper puts a second prefix on messages that were already wrapped
                 // above.
                 throw new Exception("Exception decrypting. " + ex.Message);
+            }
+            finally
+            {
+                //free the unmanaged buffers
+                if (IntPtr.Zero != inBlob.pbData)
+                    Marshal.FreeHGlobal(inBlob.pbData);
             }
 
             //Free data allocated by DPAPI.
