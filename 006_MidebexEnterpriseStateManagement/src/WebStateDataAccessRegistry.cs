@@ -79,7 +79,7 @@ namespace Midebex.Enterprise.StateManagement
 
         /// <summary>
         /// Runs the text as given, so any values in it must already be safe SQL. The connection is
-        /// not closed if Open or the command throws.
+        /// closed even if Open or the command throws.
         /// </summary>
         public virtual void ExecNonQuery(string connStr, string strSql)
         {
@@ -93,9 +93,17 @@ namespace Midebex.Enterprise.StateManagement
             conn = new SqlConnection(connStr);
             cmd = new SqlCommand(strSql, conn);
             cmd.CommandType = CommandType.Text;
-            conn.Open();
-            cmd.ExecuteNonQuery();
-            conn.Close();
+            try
+            {
+                conn.Open();
+                cmd.ExecuteNonQuery();
+                conn.Close();
+            }
+            finally
+            {
+                cmd.Dispose();
+                conn.Dispose();
+            }
 
         }
 
