@@ -172,7 +172,7 @@ namespace Midebex.Enterprise.EDRS.RoutingService
                 _watcher = new FileSystemWatcher(GetConfigurationLocation(ConfigFilename))
                                {
                                    Filter = ConfigFilename,
-                                   NotifyFilter = NotifyFilters.FileName
+                                   NotifyFilter = NotifyFilters.FileName | NotifyFilters.LastWrite
                                };
                 _watcher.Created += ConfigFileChanged;
                 _watcher.Changed += ConfigFileChanged;
