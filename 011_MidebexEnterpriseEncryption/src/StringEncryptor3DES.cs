@@ -58,15 +58,15 @@ namespace Midebex.Enterprise.Encryption
             System.IO.Stream cryttext = new MemoryStream(encBytes);
             System.IO.Stream cb = new CryptoStream(cryttext,new FromBase64Transform(FromBase64TransformMode.IgnoreWhiteSpaces),CryptoStreamMode.Read);
             System.IO.Stream cb2 = new CryptoStream(cb,_cryptoWrapper.Decryptor,CryptoStreamMode.Read);
-            return new StreamReader(cb2,System.Text.Encoding.ASCII).ReadToEnd();
+            return new StreamReader(cb2,System.Text.Encoding.UTF8).ReadToEnd();
         }
 
         public string Encrypt(string valueToEncrypt)
         {
             Init();
             Byte[] clearBytes;
-            clearBytes = new Byte[ASCIIEncoding.ASCII.GetByteCount(valueToEncrypt)];
-            ASCIIEncoding.ASCII.GetBytes(valueToEncrypt, 0, valueToEncrypt.Length, clearBytes,0);
+            clearBytes = new Byte[Encoding.UTF8.GetByteCount(valueToEncrypt)];
+            Encoding.UTF8.GetBytes(valueToEncrypt, 0, valueToEncrypt.Length, clearBytes,0);
             System.IO.Stream cleartext = new MemoryStream(clearBytes);
             System.IO.Stream cb = new CryptoStream(cleartext,_cryptoWrapper.Encryptor,CryptoStreamMode.Read);
             System.IO.Stream cb2 = new CryptoStream(cb,new ToBase64Transform(),CryptoStreamMode.Read);
