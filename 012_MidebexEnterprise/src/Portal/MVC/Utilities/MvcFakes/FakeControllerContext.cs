@@ -14,7 +14,7 @@ namespace Midebex.Enterprise.Portal.MVC.Utilities.MvcFakes
     {
         /// <summary>
         /// All overloads chain to the full constructor. The request is always a GET and the route
-        /// data is always a new, empty RouteData.
+        /// data is a new, empty RouteData unless route data is supplied.
         /// </summary>
         public FakeControllerContext(ControllerBase controller)
             : this(controller, string.Empty, null, null, null, null, null, null)
@@ -22,7 +22,7 @@ namespace Midebex.Enterprise.Portal.MVC.Utilities.MvcFakes
 
         public FakeControllerContext(ControllerBase controller, RouteData routeData)
             : this(controller, string.Empty, null, null, null, null, null, null)
-        { }
+        { RouteData = routeData; }
 
         /// <summary>
         /// With no user name, the identity has a null name, so IsAuthenticated is false and
