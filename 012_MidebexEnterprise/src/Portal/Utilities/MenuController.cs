@@ -447,7 +447,8 @@ namespace Midebex.Enterprise.Portal.Utilities
             if (selected != null)
                 return selected;
 
-            selected = FindParentMenuItem(GetSecondaryMenuList(), itemToFind, true);   //Search the secondary menu
+            if (GetSecondaryMenuList() != null)
+                selected = FindParentMenuItem(GetSecondaryMenuList(), itemToFind, true);   //Search the secondary menu
 
             return selected;
         }
