@@ -125,7 +125,7 @@ namespace Midebex.Enterprise.Portal.Utilities
                 // Invariant culture is tried first, so "0.5" parses on any server. If that fails,
                 // the current culture is tried, which accepts "0,5" in some cultures and otherwise
                 // throws FormatException.
-                bool ret = float.TryParse(s, System.Globalization.NumberStyles.Any,
+                bool ret = float.TryParse(s, System.Globalization.NumberStyles.Any & ~System.Globalization.NumberStyles.AllowThousands,
                                 System.Globalization.CultureInfo.InvariantCulture, out this._displayWeight);
                 if (!ret)
                 {
