@@ -80,7 +80,7 @@ namespace Midebex.Enterprise.Portal.Utilities
 
             // A missing attribute gives null rather than an empty string. The code that reads
             // these values checks for both.
-            if (node.Attributes[attributeId] == null)
+            if (node.Attributes == null || node.Attributes[attributeId] == null)
             {	
 				return null;
             }
