@@ -10,11 +10,10 @@ namespace Midebex.Enterprise.Portal.Utilities
 	public class StringTemplateGroup
 	{		
 		/// <summary>
-		/// One table is shared by every instance. It is keyed by file path and holds StringTemplate
-		/// objects from GetInstanceOf and strings from GetTextOf. If the same key holds the other
-		/// type, the "as" cast yields null and the entry is reloaded and replaced.
+		/// One table is shared by every instance. It is keyed by file path and holds the template
+		/// text as strings for both GetInstanceOf and GetTextOf.
 		/// </summary>
-		static Hashtable _cachedTemplates = new Hashtable();
+		static Hashtable _cachedTemplates = Hashtable.Synchronized(new Hashtable());
 		private string _templatePath;
 
 		public StringTemplateGroup(string templatePath)
@@ -43,16 +42,16 @@ namespace Midebex.Enterprise.Portal.Utilities
 				return stNew;
 			}
 
-			// A cached template is the same object for every caller, so attributes set by one
-			// caller remain visible to the next.
-			StringTemplate st = _cachedTemplates[templateFileName] as StringTemplate;
-			if (null == st)
+			// Only the template text is cached; each caller gets its own StringTemplate so
+			// attributes set by one caller are not visible to the next.
+			string cachedText = _cachedTemplates[templateFileName] as string;
+			if (null == cachedText)
 			{
-				string templateText = PortalWebResource.GetServerSideResource(templateFileName);
-				st = new StringTemplate(templateText);
-				_cachedTemplates[templateFileName] = st;
+				cachedText = PortalWebResource.GetServerSideResource(templateFileName);
+				_cachedTemplates[templateFileName] = cachedText;
 			}
 
+			StringTemplate st = new StringTemplate(cachedText);
 			return st;
 		}
 
