@@ -183,9 +183,16 @@ namespace Midebex.Enterprise.Portal.Utilities
 			string nodeSelectionCriteria = ExtractNodeSelectionCriteria(additiveNode);
 			// Text children replace the whole content of the matching parent, so merged text
 			// overwrites rather than appends.
-			if ("#text" == nodeSelectionCriteria)
+			if ("#text" == nodeSelectionCriteria || "#cdata-section" == nodeSelectionCriteria)
 			{
 				outNode.InnerXml = additiveNode.OuterXml;
+				return;
+			}
+
+			// Other nameless nodes, such as comments, cannot be matched by XPath and are copied as-is.
+			if (nodeSelectionCriteria.StartsWith("#"))
+			{
+				outNode.AppendChild(outNode.OwnerDocument.ImportNode(additiveNode, true));
 				return;
 			}
 
