@@ -9,8 +9,8 @@ namespace Midebex.Enterprise.Portal.Utilities
 	public class XmlValidator
 	{	
 		/// <summary>
-		/// Errors accumulate across calls and are never reset, so once one document fails every
-		/// later IsValid call on this instance returns false.
+		/// Errors are reset at the start of each IsValid call, so they describe only the
+		/// document checked most recently on this instance.
 		/// </summary>
 		public int errorCount;
 		public string errorMsg;
@@ -32,6 +32,8 @@ namespace Midebex.Enterprise.Portal.Utilities
 
 		public bool IsValid(string strXMLDoc)
 		{
+			errorCount = 0;
+			errorMsg = "";
 			XmlTextReader xsdReader = new XmlTextReader(_xsdFn);
 
 			XmlReaderSettings xmlSettings = new XmlReaderSettings();
