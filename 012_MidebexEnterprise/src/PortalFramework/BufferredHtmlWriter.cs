@@ -67,8 +67,8 @@ namespace Midebex.Enterprise.PortalFramework
             sbw.Clear();
 
             // Builds a pattern from the opening tag without its closing ">", so a tag with
-            // attributes still matches. For example, "<body>" becomes "\<body.*?>".
-            string replaceStep1 = @"\" + beginTag.Substring(0, beginTag.Length - 1) + @".*?>";
+            // attributes still matches. For example, "<body>" becomes "\<body(?=[\s/>]).*?>".
+            string replaceStep1 = @"\" + beginTag.Substring(0, beginTag.Length - 1) + @"(?=[\s/>]).*?>";
 
             writer.RenderEndTag();
             string endTag = sbw.ToString().Trim();
