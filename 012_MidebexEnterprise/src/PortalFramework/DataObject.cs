@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Runtime.Serialization;
 
 namespace Midebex.Enterprise.PortalFramework
 {
@@ -34,6 +35,19 @@ namespace Midebex.Enterprise.PortalFramework
 			// Goes through the ID setter, so a null id throws ArgumentNullException and an empty
 			// string throws ArgumentException.
 			ID = id;
+		}
+
+		/// <summary>
+		/// Initializes an instance of this class from serialized data.
+		/// </summary>
+		/// <param name="info">Serialized object data.</param>
+		/// <param name="context">Serialization stream context.</param>
+		protected DataObject( SerializationInfo info, StreamingContext context )
+			:
+			base( info, context )
+		{
+			_id = info.GetValue( "DataObject_ID", typeof( object ) );
+			_name = info.GetString( "DataObject_Name" );
 		}
 
 		#endregion
@@ -155,6 +169,18 @@ namespace Midebex.Enterprise.PortalFramework
 					this[ key ] = value ;
 				}
 			}
+		}
+
+		/// <summary>
+		/// Adds the ID and Name to the serialized data along with the table contents.
+		/// </summary>
+		/// <param name="info">Serialized object data.</param>
+		/// <param name="context">Serialization stream context.</param>
+		public override void GetObjectData( SerializationInfo info, StreamingContext context )
+		{
+			base.GetObjectData( info, context );
+			info.AddValue( "DataObject_ID", _id, typeof( object ) );
+			info.AddValue( "DataObject_Name", _name );
 		}
 
 		#endregion Public Methods
