@@ -322,7 +322,7 @@ namespace Midebex.Enterprise.PortalFramework
 							value = Convert.ChangeType( value, elementType );
 
 						// If value does not already exist in our array, add it.
-						if ( Array.IndexOf( buffer, value ) < 0 )
+						if ( Array.IndexOf( buffer, value, 0, index ) < 0 )
 						{
 							buffer.SetValue( value, index++ );
 						}
@@ -331,11 +331,10 @@ namespace Midebex.Enterprise.PortalFramework
 			}
 		
 			// Resze the result to the number of selected rows.
-			Array finalResult = Array.CreateInstance( elementType, index );
+			Array finalResult = Array.CreateInstance( elementType.IsValueType ? typeof( object ) : elementType, index );
 			Array.Copy( buffer, finalResult, index );
 
-			// The cast works only when elementType is a reference type; a value type such as int
-			// makes it throw InvalidCastException.
+			// A value type such as int is returned boxed in an object[], so the cast below holds.
 			return result = (object[])finalResult;
 		}
 		#endregion Public Methods
