@@ -17,10 +17,15 @@ namespace Midebex.Enterprise.PortalFramework
 
             INode tmpNode = Util.GetNodeByCdId<TabNode>(_portalDefinition.Tabs, tvPortalDefinition.SelectedNode.Name);
             // The first node among its siblings keeps a default whenever none exists in its group,
-            // so it is set true without checking the checkbox value.
+            // even when its checkbox is cleared.
             if (tvPortalDefinition.SelectedNode.PrevNode == null)
             {
-                if (DefaultExists(tvPortalDefinition.SelectedNode) == false)
+                if (tmpChkDefault == true)
+                {
+                    UnsetChildDefaults(tvPortalDefinition.SelectedNode.Parent);
+                    tmpNode.Default = true;
+                }
+                else if (DefaultExists(tvPortalDefinition.SelectedNode) == false)
                 {
                     //set the selected node to be the default
                     tmpNode.Default = true;
@@ -657,11 +662,13 @@ namespace Midebex.Enterprise.PortalFramework
                 //write the output file
                 saveFileDialog1.FileName = lblPortal.Text + "PortalMain" + fileExtension;
                 saveFileDialog1.InitialDirectory = "\\project area\\dynamicportal\\web\\";
-                saveFileDialog1.ShowDialog();
+                if (saveFileDialog1.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                {
+                    return;
+                }
                 // Only the folder the user picked in the dialog is kept. The file name is always
                 // rebuilt as the portal label plus "PortalMain" plus the extension, whatever name
-                // was typed. The ShowDialog result is not checked, so cancelling still writes, to
-                // the preset name.
+                // was typed. Cancelling the dialog writes nothing.
                 var parsedOut = Util.GetPathFromFn(saveFileDialog1.FileName) + lblPortal.Text + "PortalMain" + fileExtension;
 
                 //Create the Portal Main
@@ -744,7 +751,10 @@ namespace Midebex.Enterprise.PortalFramework
 
             SaveDialog.FileName = fileName;
             SaveDialog.InitialDirectory = "\\project area\\dynamicportal\\web\\";
-            SaveDialog.ShowDialog();
+            if (SaveDialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+            {
+                return;
+            }
             fileName = SaveDialog.FileName;
             intPosition = Util.RightMostSlashPos(SaveDialog.FileName);
             Globals.WebPageDirectory = SaveDialog.FileName.Substring(0, intPosition);
@@ -884,8 +894,8 @@ namespace Midebex.Enterprise.PortalFramework
                     m_strPortalMainText = m_strPortalMainText.Replace("m_LDAP_roleCode = Trim(GetStateMain(\"LDAP\", \"RoleCode\"))", "");
                     m_strPortalMainText = m_strPortalMainText.Replace("DupContainerSubPortal(strContainer)", "");
                     m_strPortalMainText = m_strPortalMainText.Replace("DupContainerSubPortal(sTmpContainer)", "");
-                    // Without saved logon data, InstanceID is read straight from the query string.
-                    m_strPortalMainText = m_strPortalMainText.Replace("<%=InstanceID%>", "<%=Request.QueryString(\"InstanceID\")%>");
+                    // Without saved logon data, InstanceID is read from the query string and HTML-encoded.
+                    m_strPortalMainText = m_strPortalMainText.Replace("<%=InstanceID%>", "<%=Server.HTMLEncode(Request.QueryString(\"InstanceID\"))%>");
                 }
 
                 //RoleCodeOverride
