@@ -202,7 +202,10 @@ namespace Midebex.Enterprise.PortalFramework
                 // The suggested name is the last used XML folder plus the tab name plus
                 // "TabDefinition.xml", for example a tab "Home" becomes "HomeTabDefinition.xml".
                 saveFileDialog1.FileName = Globals.XMLDirectory + saveTabDto.ExportTab + "TabDefinition.xml";
-                saveFileDialog1.ShowDialog();
+                if (saveFileDialog1.ShowDialog() != DialogResult.OK)
+                {
+                    return;
+                }
                 string exportFileName = saveFileDialog1.FileName;
                 // Remembers the folder of the chosen file so the next file dialog opens there.
                 Globals.XMLDirectory = Util.GetPathFromFn(exportFileName);
@@ -265,7 +268,10 @@ namespace Midebex.Enterprise.PortalFramework
         private void mnuImport_Click(object sender, EventArgs e)
         {
             commonDialog1.Filter = @"XML Files (*.xml)|*.xml";
-            commonDialog1.ShowDialog();
+            if (commonDialog1.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
             // Imports whatever FileName the dialog holds after it closes.
             ImportTabFromXml(_portalDefinition, commonDialog1.FileName);
             
@@ -435,7 +441,7 @@ namespace Midebex.Enterprise.PortalFramework
         private void tvPortalDefinition_Click(object sender, EventArgs e)
         {
             int count;
-            if (tvPortalDefinition.CheckBoxes)
+            if (tvPortalDefinition.CheckBoxes && tvPortalDefinition.SelectedNode != null)
             {
                 // The root cannot be exported, so its tick is always cleared.
                 if (tvPortalDefinition.SelectedNode.Name == "Root")
