@@ -1705,7 +1705,7 @@ namespace Midebex.Enterprise.PortalFramework
                 _dto.BanSecondIFrameURL = txtBanSecondIFrameURL.Text;
                 _dto.BanSecondIFrameTop = txtBanSecondIFrameTop.Text;
                 _dto.BanSecondIFrameLeft = txtBanSecondIFrameLeft.Text;
-                _dto.BanSecondIFrameWidth = txtBanSecondIFrameHeight.Text;
+                _dto.BanSecondIFrameHeight = txtBanSecondIFrameHeight.Text;
                 _dto.BanSecondIFrameWidth = txtBanSecondIFrameWidth.Text;
                 _dto.OpenSubPortalFull = chkOpenSubPortalFull.Checked;
                 _dto.ParentPortal = txtParentPortal.Text;
@@ -1795,7 +1795,7 @@ namespace Midebex.Enterprise.PortalFramework
                 txtBanSecondIFrameURL.Text = _dto.BanSecondIFrameURL;
                 txtBanSecondIFrameTop.Text = _dto.BanSecondIFrameTop;
                 txtBanSecondIFrameLeft.Text = _dto.BanSecondIFrameLeft;
-                txtBanSecondIFrameHeight.Text = _dto.BanSecondIFrameWidth;
+                txtBanSecondIFrameHeight.Text = _dto.BanSecondIFrameHeight;
                 txtBanSecondIFrameWidth.Text = _dto.BanSecondIFrameWidth;
                 chkOpenSubPortalFull.Checked = _dto.OpenSubPortalFull;
                 txtParentPortal.Text = _dto.ParentPortal;
@@ -1925,8 +1925,8 @@ namespace Midebex.Enterprise.PortalFramework
             // checkbox is derived from the parent field rather than the reverse.
             if (txtParentPortal.Text != null && txtParentPortal.Text.Length > 0)
             {
-                EnableControlPair(chkSubPortal, true);
                 chkSubPortal.Checked = true;
+                EnableControlPair(chkSubPortal, true);
             }
             else
             {
