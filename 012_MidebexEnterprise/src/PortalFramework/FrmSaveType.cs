@@ -402,6 +402,7 @@ namespace Midebex.Enterprise.PortalFramework
                     return;
                 }
             }
+            RefreshOutputUI();
             _operation = "ok";
             DialogResult = DialogResult.OK;
             Close();
