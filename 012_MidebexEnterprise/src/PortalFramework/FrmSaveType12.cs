@@ -238,6 +238,7 @@ namespace Midebex.Enterprise.PortalFramework
 
 		private void OKButton_Click(object sender, System.EventArgs e)
 		{
+			RefreshOutputUI();
 			// Store the BasePathOutput for future use into the Storage
 			UserPreferenceStorage ups = new UserPreferenceStorage();
 			// The path saved here is read back by GetBaseFilePath the next time either form opens,
