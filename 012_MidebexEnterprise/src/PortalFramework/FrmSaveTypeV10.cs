@@ -218,6 +218,7 @@ namespace Midebex.Enterprise.PortalFramework
 			chkCreatePortalFrame.Enabled	= false;
 			chkCreatePortalStartPage.Enabled= false;
             chkCreateASPVersion.Enabled     = false;
+            chkCreateASPVersion.Checked     = false;
             chkASPStartPage.Enabled         = false;
 
             chkCreateDropdown.Enabled       = false;
@@ -244,8 +245,10 @@ namespace Midebex.Enterprise.PortalFramework
 			chkCreateMenuHTML.Enabled		= false;
 			chkCreateBannerHTML.Enabled		= false;
 			chkCreateASPVersion.Enabled		= false;
+			chkCreateASPVersion.Checked		= false;
 			chkASPStartPage.Enabled			= false;
             chkCreateDropdown.Enabled       = false;
+            chkCreateDropdown.Checked       = false;
             chkFrameset.Enabled             = false;
 
 			dto.ProductionFormat			= true;
