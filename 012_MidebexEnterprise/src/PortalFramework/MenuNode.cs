@@ -341,12 +341,16 @@ namespace Midebex.Enterprise.PortalFramework
 
             if (isDeepCopy)
             {
-                // A deep copy takes only PageNode children, as shallow page clones. Menu and
-                // FiletoAdd children are not copied.
+                // A deep copy takes PageNode children as shallow page clones and Menu children as
+                // deep menu clones. Other children are added as the same instances.
                 foreach (var node in this.ChildNodes)
                 {
                     if (node is PageNode)
                         clone.ChildNodes.Add(((PageNode)node).Clone());
+                    else if (node is MenuNode)
+                        clone.ChildNodes.Add(((MenuNode)node).Clone(true));
+                    else
+                        clone.ChildNodes.Add(node);
                 }
             }
             return clone;
