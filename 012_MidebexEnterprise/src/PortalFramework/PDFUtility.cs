@@ -495,10 +495,9 @@ namespace Midebex.Enterprise.PortalFramework
 				return "";
 			}
 
-			// Starts at 1 because slot 0 of a persistent URL array is an empty placeholder, as in
-			// GetPersistantArray. URLs added through SetPersistentURLArray start at slot 0, so the
-			// first of those is skipped here.
-			for (int i = 1; i < arrURL.Length; i++)
+			// Starts at 0 because URLs added through SetPersistentURLArray fill the array from
+			// slot 0.
+			for (int i = 0; i < arrURL.Length; i++)
 			{
 				string urlStr = arrURL[i];
 				string[] nameSplit = urlStr.Split('.');
@@ -787,11 +786,10 @@ namespace Midebex.Enterprise.PortalFramework
 						string permStringForStyleSheet = "<Permissions>" + roleCds[roleCdLoop] + "</Permissions>";
 
 						
-						// Both banner and menu are built from the original portalXml and not from
-						// the merged xDoc, so imported tabs do not appear in these files. Each
-						// build opens its own save dialog.
-						this.BuildRoleHTMLApplyPermissions(portalXml, permStringForStyleSheet, roleDesciption + "Banner.html", Path.Combine(appPath, bannerXSL));
-						this.BuildRoleHTMLApplyPermissions(portalXml, permStringForStyleSheet, roleDesciption + "Menu.html", Path.Combine(appPath, menuXSL));
+						// Both banner and menu are built from the merged xDoc, so imported tabs
+						// appear in these files. Each build opens its own save dialog.
+						this.BuildRoleHTMLApplyPermissions(xDoc.OuterXml, permStringForStyleSheet, roleDesciption + "Banner.html", Path.Combine(appPath, bannerXSL));
+						this.BuildRoleHTMLApplyPermissions(xDoc.OuterXml, permStringForStyleSheet, roleDesciption + "Menu.html", Path.Combine(appPath, menuXSL));
 					}
 				}
 			}
@@ -1142,7 +1140,7 @@ namespace Midebex.Enterprise.PortalFramework
 			{
 				// Slot 0 is left null and the URLs sit at 1..Count, so the result always has Count
 				// + 1 entries. For example, 3 persistent pages give a length of 4 with slot 0
-				// empty. BuildPersistFramePage starts at index 1 for the same reason.
+				// empty.
 				string[] urlPersistArray = new string[persistantPages.Count + 1];
 				for (int i = 1; i <= persistantPages.Count; i++)
 				{
@@ -1790,7 +1788,7 @@ namespace Midebex.Enterprise.PortalFramework
 			string style = GetPortalStyleFromXml(xdoc);
 			
 			PDFUtility pdf = new PDFUtility();
-			if ("SKI" == style.ToUpper() && (!menu))
+			if (null != style && "SKI" == style.ToUpper() && (!menu))
 			{
 				return GetFramedSkiBannerHtml(xdoc, themeBaseUrl);
 			}
@@ -1870,9 +1868,9 @@ namespace Midebex.Enterprise.PortalFramework
 			st.SetAttribute("GENERATED", "Generated on " + DateTime.Now + " by build " + pdfUtil.GetBuildNumber());
 			
 			string xmlName = GetInnerText(xdoc,"Portal/BannerIncludeFile/Url");
-			// GetInnerText returns null when BannerIncludeFile/Url is absent, and then Trim
-			// throws.
-			if (xmlName.Trim().Length > 0)
+			// GetInnerText returns null when BannerIncludeFile/Url is absent, and then no iframe
+			// is set.
+			if (null != xmlName && xmlName.Trim().Length > 0)
 			{
 				st.SetAttribute("BANNER_IFRAME_SCR", xmlName);
 				st.SetAttribute("BANNER_IFRAME_TAG", BuildIframeTag(xdoc));
