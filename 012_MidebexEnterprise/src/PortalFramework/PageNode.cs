@@ -437,11 +437,18 @@ namespace Midebex.Enterprise.PortalFramework
         /// <returns></returns>
         public PageNode Clone(bool isDeepCopy)
         {
-            // isDeepCopy has no effect here. ToolTip, Url, Secure, NewWindow, NewWindowFullScreen,
-            // LaunchReplace, NewWindowHasToolbar, DropDownSeparator and Persistant keep the
-            // defaults of a new PageNode.
+            // isDeepCopy has no effect here. All settings of this PageNode are copied.
             return new PageNode() { 
                 Name = this.Name,
+                ToolTip = this.ToolTip,
+                Url = this.Url,
+                Secure = this.Secure,
+                NewWindow = this.NewWindow,
+                _newWindowFullScreen = this._newWindowFullScreen,
+                LaunchReplace = this.LaunchReplace,
+                NewWindowHasToolbar = this.NewWindowHasToolbar,
+                _dropDownSeparator = this._dropDownSeparator,
+                _persistant = this._persistant,
                 CdId = this.CdId,
                 Default = this.Default,
                 Description = this.Description,
