@@ -30,8 +30,14 @@ namespace Midebex.Enterprise.PortalFramework {
 
                 // Get the additional menu definition
                 XmlDocument innerDoc = new XmlDocument();
-                innerDoc.Load(PortalDefinitionServices.GetPathofInclude(fn, includePath));
+                String innerPath = PortalDefinitionServices.GetPathofInclude(fn, includePath);
+                innerDoc.Load(innerPath);
                 XmlNode innerRootNode = innerDoc.SelectSingleNode("//ExternalMenuItem");
+
+                // Nested includes resolve against the folder of the file that contains them
+                foreach (XmlElement nested in innerRootNode.SelectNodes(".//ExternalMenuItem")) {
+                    nested.SetAttribute("path", PortalDefinitionServices.GetPathofInclude(innerPath, XmlUtility.GetAttributeText(nested, "path")));
+                }
 
                 // For each child in the inner source, replace outer external menu/path node
                 foreach (XmlNode child in innerRootNode.ChildNodes) {
