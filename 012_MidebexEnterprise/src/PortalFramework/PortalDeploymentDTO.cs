@@ -139,7 +139,7 @@ namespace Midebex.Enterprise.PortalFramework
 		string MenuEnableScrolling { get; set; }
 		[DispId( 63 )]
 		string ThemeBarColor { get; set; }
-		[DispId( 63 )]
+		[DispId( 64 )]
 		bool StartPageVal { get; set; }
 
 		/// <summary>
