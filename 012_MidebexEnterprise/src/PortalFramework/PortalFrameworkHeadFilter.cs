@@ -30,6 +30,9 @@ namespace Midebex.Enterprise.PortalFramework
 
         private ConsolidatedClientScriptManager _csrm;
 
+        //keeps incomplete multi-byte sequences between Write calls
+        private System.Text.Decoder _htmlDecoder = new System.Text.UTF8Encoding(false, true).GetDecoder();
+
         //declare so we will only find one head tag
         private bool foundFirstHead;
 
@@ -422,7 +425,9 @@ namespace Midebex.Enterprise.PortalFramework
                 System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding(false, true);
 
                 //Places the byte buffer into the string for parsing (and recognition)
-                string html = encoding.GetString(MyBuffer);
+                char[] htmlChars = new char[_htmlDecoder.GetCharCount(MyBuffer, 0, MyBuffer.Length)];
+                _htmlDecoder.GetChars(MyBuffer, 0, MyBuffer.Length, htmlChars, 0);
+                string html = new string(htmlChars);
 
                 //drop down so we can search on the lower version of the string we're looking for
                 string theBeginTag = ChangesBeginTag;
