@@ -193,7 +193,7 @@ namespace Midebex.Enterprise.PortalFramework
             if (!contentType.suppressHeadersAndComments)
             {
                 headerAndNewlineBuffer = Encoding.UTF8.GetBytes(
-                    string.Format("\n/* {0} */\n", resourceName));
+                    string.Format("\n/* {0} */\n", System.Net.WebUtility.HtmlEncode(resourceName)));
             
                 target.Write(headerAndNewlineBuffer, 0, headerAndNewlineBuffer.Length);
             }
@@ -224,7 +224,7 @@ namespace Midebex.Enterprise.PortalFramework
             if (byteCount <= 0 && !contentType.suppressHeadersAndComments)
             {
                 headerAndNewlineBuffer = Encoding.UTF8.GetBytes(
-                    string.Format("\n/* {0} */\n", RESOURCE_NOT_FOUND_MESSAGE + ": " + resourceName));
+                    string.Format("\n/* {0} */\n", RESOURCE_NOT_FOUND_MESSAGE + ": " + System.Net.WebUtility.HtmlEncode(resourceName)));
 
                 target.Write(headerAndNewlineBuffer, 0, headerAndNewlineBuffer.Length);
             }
@@ -266,6 +266,12 @@ namespace Midebex.Enterprise.PortalFramework
                         
             string directory = Path.Combine(path, resourceName);
 
+            string root = Path.GetFullPath(path).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            if (!Path.GetFullPath(directory.Replace('\\', Path.DirectorySeparatorChar)).StartsWith(root, StringComparison.OrdinalIgnoreCase))
+            {
+                return null;
+            }
+
             return directory;
         }
 
@@ -280,10 +286,11 @@ namespace Midebex.Enterprise.PortalFramework
                 return byteCount;
             }
 
-            FileStream fs = new FileStream(fn, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-
-            buffer = new byte[fs.Length];
-            fs.Read(buffer, 0, buffer.Length);
+            using (FileStream fs = new FileStream(fn, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                buffer = new byte[fs.Length];
+                fs.Read(buffer, 0, buffer.Length);
+            }
 
             target.Write(buffer, 0, buffer.Length);
 
@@ -443,10 +450,11 @@ namespace Midebex.Enterprise.PortalFramework
             }
 
             
-            FileStream fs = new FileStream(fn, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-            StreamReader fileReader = new StreamReader(fs);
-
-            return fileReader.ReadToEnd();
+            using (FileStream fs = new FileStream(fn, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            using (StreamReader fileReader = new StreamReader(fs))
+            {
+                return fileReader.ReadToEnd();
+            }
         }
 
         public static string GetServerSideResource(string resourceName)
