@@ -118,9 +118,9 @@ namespace Midebex.Enterprise.PortalFramework
 			FileUtils fileUtils = new FileUtils();
 			url = ( url != null ) ? ( url ) : ( string.Empty );
 			string extension = fileUtils.GetExtension( url );
-			// Enum.Parse is case-sensitive, so "JS" or a URL with no extension throws
-			// ArgumentException; a query string after the extension also breaks it.
-			return ( ScriptType ) Enum.Parse ( scriptTypeType, extension );
+			// A URL with no extension throws ArgumentException. A resource URL names its file in
+			// the query string, so the extension is read from the end of the whole URL.
+			return ( ScriptType ) Enum.Parse ( scriptTypeType, extension, true );
 		}
 
 		public override string ToString()
