@@ -162,7 +162,7 @@ namespace Midebex.Enterprise.PortalFramework
               CrawlFragment c= new CrawlFragment();
               c.displayText = m.displayText;
               // Don't add the host for external links, i.e. http or https
-              if (null != m.navigationUrl && '/' != m.navigationUrl[0] && !m.navigationUrl.ToLower().StartsWith("http"))
+              if (!string.IsNullOrEmpty(m.navigationUrl) && '/' != m.navigationUrl[0] && !m.navigationUrl.ToLower().StartsWith("http"))
               {
                   c.url = hostPath + m.navigationUrl;
               }
