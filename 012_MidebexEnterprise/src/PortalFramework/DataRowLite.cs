@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 
 
 namespace Midebex.Enterprise.PortalFramework
@@ -30,6 +31,18 @@ namespace Midebex.Enterprise.PortalFramework
 			// Called from the constructor, so overrides run before any subclass constructor body
 			// and cannot rely on fields that body sets.
 			SetDefaultValues();
+		}
+
+		/// <summary>
+		/// Initializes an instance of this class from serialized data.
+		/// </summary>
+		/// <param name="info">Serialized object data.</param>
+		/// <param name="context">Serialization stream context.</param>
+		protected DataRowLite( SerializationInfo info, StreamingContext context )
+			:
+			base( info, context )
+		{
+			_table = ( DataTableLite ) info.GetValue( "DataRowLite_Table", typeof( DataTableLite ) );
 		}
 
 		#endregion
@@ -93,6 +106,18 @@ namespace Midebex.Enterprise.PortalFramework
 			int result = ID.ToString().CompareTo( ( row == null ) ? ( null ) : ( row.ID.ToString() ) );
 			return result;
 		}
+
+		/// <summary>
+		/// Adds the table of this row to the serialized data.
+		/// </summary>
+		/// <param name="info">Serialized object data.</param>
+		/// <param name="context">Serialization stream context.</param>
+		public override void GetObjectData( SerializationInfo info, StreamingContext context )
+		{
+			base.GetObjectData( info, context );
+			info.AddValue( "DataRowLite_Table", _table );
+		}
+
 		#endregion Public Methods
 	}
 }

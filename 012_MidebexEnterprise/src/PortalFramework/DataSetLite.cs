@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Runtime.Serialization;
 
 
 namespace Midebex.Enterprise.PortalFramework
@@ -28,6 +29,17 @@ namespace Midebex.Enterprise.PortalFramework
 		public DataSetLite( string name )
 			:
 			base( name )
+		{
+		}
+
+		/// <summary>
+		/// Initializes an instance of this class from serialized data.
+		/// </summary>
+		/// <param name="info">Serialized object data.</param>
+		/// <param name="context">Serialization stream context.</param>
+		protected DataSetLite( SerializationInfo info, StreamingContext context )
+			:
+			base( info, context )
 		{
 		}
 

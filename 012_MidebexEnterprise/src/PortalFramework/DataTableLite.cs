@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Runtime.Serialization;
 
 
 namespace Midebex.Enterprise.PortalFramework
@@ -29,6 +30,20 @@ namespace Midebex.Enterprise.PortalFramework
 			:
 			base( name )
 		{
+		}
+
+		/// <summary>
+		/// Initializes an instance of this class from serialized data.
+		/// </summary>
+		/// <param name="info">Serialized object data.</param>
+		/// <param name="context">Serialization stream context.</param>
+		protected DataTableLite( SerializationInfo info, StreamingContext context )
+			:
+			base( info, context )
+		{
+			columns = ( ArrayList ) info.GetValue( "DataTableLite_Columns", typeof( ArrayList ) );
+			keyColumn = info.GetValue( "DataTableLite_KeyColumn", typeof( object ) );
+			rowType = ( Type ) info.GetValue( "DataTableLite_RowType", typeof( Type ) );
 		}
 
 		#endregion
@@ -337,6 +352,20 @@ namespace Midebex.Enterprise.PortalFramework
 			// A value type such as int is returned boxed in an object[], so the cast below holds.
 			return result = (object[])finalResult;
 		}
+
+		/// <summary>
+		/// Adds the columns, the key column and the row type to the serialized data.
+		/// </summary>
+		/// <param name="info">Serialized object data.</param>
+		/// <param name="context">Serialization stream context.</param>
+		public override void GetObjectData( SerializationInfo info, StreamingContext context )
+		{
+			base.GetObjectData( info, context );
+			info.AddValue( "DataTableLite_Columns", columns );
+			info.AddValue( "DataTableLite_KeyColumn", keyColumn, typeof( object ) );
+			info.AddValue( "DataTableLite_RowType", rowType );
+		}
+
 		#endregion Public Methods
 	}
 }
