@@ -439,10 +439,13 @@ namespace Midebex.Enterprise.PortalFramework
             string DropdowntHtml = Util.BuildHTMLForV10(xml, rightFileName, appPath);
 
             saveFileDialog1.FileName = lblPortal.Text + "PortalDDMenu" + fileExtension;
-            saveFileDialog1.ShowDialog();
+            if (saveFileDialog1.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
 
             // Only the folder picked in the dialog is used. The file name is always rebuilt as
-            // portal name + "PortalDDMenu.inc", and a cancelled dialog still writes the file.
+            // portal name + "PortalDDMenu.inc", and a cancelled dialog writes nothing.
             string SavedFile = Util.GetPathFromFn(saveFileDialog1.FileName) + lblPortal.Text + "PortalDDMenu" + fileExtension;
             File.WriteAllText(SavedFile, DropdowntHtml);
 
@@ -490,7 +493,10 @@ namespace Midebex.Enterprise.PortalFramework
 
 
                 saveFileDialog1.FileName = lblPortal.Text + "PortalMenu" + fileExtension;
-                saveFileDialog1.ShowDialog();
+                if (saveFileDialog1.ShowDialog() != DialogResult.OK)
+                {
+                    return;
+                }
 
                 // As with the drop-down, any name the user typed is replaced by the fixed name,
                 // and only the chosen folder is kept.
@@ -540,7 +546,10 @@ namespace Midebex.Enterprise.PortalFramework
 
 
                 saveFileDialog1.FileName = lblPortal.Text + "PortalBanner" + fileExtension;
-                saveFileDialog1.ShowDialog();
+                if (saveFileDialog1.ShowDialog() != DialogResult.OK)
+                {
+                    return;
+                }
 
                 string SavedMenuFile = Util.GetPathFromFn(saveFileDialog1.FileName) + lblPortal.Text + "PortalBanner" + fileExtension;
                 File.WriteAllText(SavedMenuFile, MenuHtml);
@@ -559,14 +568,20 @@ namespace Midebex.Enterprise.PortalFramework
 
             saveFileDialog1.Filter = "HTML Files (*.html)|*.html";
             saveFileDialog1.FileName = strFileName + "Menu.html";
-            saveFileDialog1.ShowDialog();
+            if (saveFileDialog1.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
             string appPath = Util.GetPathFromFn(saveFileDialog1.FileName) + strFileName + "Menu.html";
             File.WriteAllText(appPath, returnVal["Menu"]);
 
             //Build Banner
             saveFileDialog1.Filter = "HTML Files (*.html)|*.html";
             saveFileDialog1.FileName = strFileName + "Banner.html";
-            saveFileDialog1.ShowDialog();
+            if (saveFileDialog1.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
 
 
             appPath = Util.GetPathFromFn(saveFileDialog1.FileName) + strFileName + "Banner.html";
