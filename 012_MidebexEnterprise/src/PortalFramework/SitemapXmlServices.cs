@@ -30,7 +30,8 @@ namespace Midebex.Enterprise.PortalFramework
                     MenuController menuController = new MenuController(sd.PortalDefinitionFileName);
                     menuController.LoadDefinitionXml();
                     result.AddRange(ConvertToCrawlFragmentList(menuController.GetPrimaryMenuList(), sd.HostPath, sd.IgnorePort));
-                    result.AddRange(ConvertToCrawlFragmentList(menuController.GetSecondaryMenuList(), sd.HostPath, sd.IgnorePort));
+                    if (menuController.GetSecondaryMenuList() != null)
+                        result.AddRange(ConvertToCrawlFragmentList(menuController.GetSecondaryMenuList(), sd.HostPath, sd.IgnorePort));
                     foreach (string path in sd.AdditionalCrawlerPaths)
                     {
                         result.AddRange(GetLinksFromFiles(path, menuController.portalName, sd.HostPath, sd.IgnorePort));
