@@ -36,6 +36,7 @@ namespace Midebex.Tests.Encryption
             second.KeyfileDirectory = dir;
             Assert.Equal("Data Source=db;Password=pw", second.Decrypt(secret));
             Assert.NotEqual("Data Source=db;Password=pw", secret);
+            Assert.Equal("Zoë Müller", second.Decrypt(first.Encrypt("Zoë Müller")));
         }
 
         [Fact]

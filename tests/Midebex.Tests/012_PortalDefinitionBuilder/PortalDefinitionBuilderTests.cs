@@ -121,7 +121,16 @@ namespace Midebex.Tests.PortalDefinitionBuilder
             Answer(f => { Fill("OKButton", "txtName", "Print")(f); Fill("OKButton", "txtName", "Mail")(f); }, Press("OK"));
             Click(form, "Toolbar");
             Assert(Nodes(Tree(form).Nodes).Count(n => n.Text == "Mail") == 1, "icon not added after opening");
+            // The STArt style's second banner iframe keeps its height, apart from its width.
+            Select(form, "Demo");
+            Answer(f => { Press("radSTA")(f); Fill("cmdOK", "txtBanSecondIFrameHeight", "40", "txtBanSecondIFrameWidth", "300")(f); });
+            Click(form, "Properties");
+            string height = null;
+            Answer(f => { height = Control<TextBox>(f, "txtBanSecondIFrameHeight").Text; Press("cmdCancel")(f); });
+            Click(form, "Properties");
+            Assert(height == "40", "second banner iframe height " + height);
             Assert(AllAnswered, "a dialog did not open");
+            Answer(Press("Yes"));
             form.Close();
         }
     
