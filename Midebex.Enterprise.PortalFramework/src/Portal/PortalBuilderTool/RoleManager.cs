@@ -122,7 +122,6 @@ namespace Midebex.Enterprise.Portal.PortalBuilderTool {
 
             // Entries are not trimmed here; AddRole trims them later. Throws on a null string.
             ArrayList returnArrayList = new ArrayList();
-            // issue #5467
             string[] strArrRoles = availableRoles.Split(new Char[] { ',' });
 
             foreach (string role in strArrRoles) {
