@@ -1026,7 +1026,7 @@ namespace Midebex.Enterprise.Portal.Utilities
                     for (int j = 1; j <= siteMapMaxCol; j++)
                     {
                         string navId = string.Empty;
-                        string temp2 = "";
+                        string columnHeader = "";
 
                         ArrayList subMenuItem = new ArrayList();
 
@@ -1039,7 +1039,7 @@ namespace Midebex.Enterprise.Portal.Utilities
                                 if(item.HasChildren())
                                 {
                                     subMenuItem.Add(item);
-                                    temp2 = item.headerText;
+                                    columnHeader = item.headerText;
                                     // A column counts only when its header item has children. Only
                                     // the first item with a matching header is taken.
                                     initTrail = initTrail + 1;
@@ -1056,7 +1056,7 @@ namespace Midebex.Enterprise.Portal.Utilities
                         // class depends on the slots counted so far and not only on j.
                         if (initTrail % siteMapMaxCol == 0)
                             tdClass = "pfsSiteMapTDLastCol";
-                        if (temp2 == "") //The trick here is to append empty elements of equal width so that the sitemap is homogenouis (even if it has empty sections)
+                        if (columnHeader == "") //The trick here is to append empty elements of equal width so that the sitemap is homogenouis (even if it has empty sections)
                         {
                             // Empty columns also advance the count, so even an empty cell gets its
                             // own numbered div id and its own expand/collapse call.
@@ -1065,7 +1065,7 @@ namespace Midebex.Enterprise.Portal.Utilities
                         }
                         else
                         {
-                            scriptMarkup.AppendFormat("<td class='{0}' valign=top width='{1}'><div class='{2}'><div class='pfsNavHeaderSiteMap'>{3}</div></div><div id='{4}' class='{5}' width='{1}' /></td>\r\n", tdClass, width1, "pfsHeaderContainerSiteMap", temp2.ToString(), "PFS_SITEMAP" + initTrail.ToString(), "PFS_SITEMAP");
+                            scriptMarkup.AppendFormat("<td class='{0}' valign=top width='{1}'><div class='{2}'><div class='pfsNavHeaderSiteMap'>{3}</div></div><div id='{4}' class='{5}' width='{1}' /></td>\r\n", tdClass, width1, "pfsHeaderContainerSiteMap", columnHeader, "PFS_SITEMAP" + initTrail.ToString(), "PFS_SITEMAP");
                         }
 
                         //Calling GTNH to generate the sitemap tree markup
@@ -1131,7 +1131,7 @@ namespace Midebex.Enterprise.Portal.Utilities
                     for (int j = 1; j <= siteMapMaxCol; j++)
                     {
                         string navId = string.Empty;
-                        string temp2 = "";
+                        string columnHeader = "";
                         ArrayList subMenuItem = new ArrayList();
                         string itemID = siteMapDefinition.GetHeaderText(i, j);
                         foreach (MenuItem item in list)
@@ -1141,7 +1141,7 @@ namespace Midebex.Enterprise.Portal.Utilities
                                 if (item.HasChildren())
                                 {
                                     subMenuItem.Add(item);
-                                    temp2 = item.headerText;
+                                    columnHeader = item.headerText;
                                     initTrail = initTrail + 1;
                                     navId = item.GetPfsNavId("LNAV");
                                     break;
@@ -1151,9 +1151,9 @@ namespace Midebex.Enterprise.Portal.Utilities
                         string width1 = siteMapDefinition.GetColumnWidth(i, j);
                         // Unlike the table layout, this layout skips empty columns entirely, so
                         // initTrail counts only the columns that are filled.
-                        if (temp2 != "") //The trick here is to append empty elements of equal width so that the sitemap is homogenouis (even if it has empty sections)
+                        if (columnHeader != "") //The trick here is to append empty elements of equal width so that the sitemap is homogenouis (even if it has empty sections)
                         {
-                            scriptMarkup.AppendFormat("<div class='pfsSiteMapTD'><div class='pfsHeaderContainerSiteMap'><div class='pfsNavHeaderSiteMap'>{0}</div></div><div id='tree{1}' class='PFS_SITEMAP'>\r\n", temp2.ToString(), initTrail.ToString());
+                            scriptMarkup.AppendFormat("<div class='pfsSiteMapTD'><div class='pfsHeaderContainerSiteMap'><div class='pfsNavHeaderSiteMap'>{0}</div></div><div id='tree{1}' class='PFS_SITEMAP'>\r\n", columnHeader, initTrail.ToString());
 
                             StringTemplateGroup stg = new StringTemplateGroup(templatePath);
                             StringTemplate st = stg.GetInstanceOf(templateName);
