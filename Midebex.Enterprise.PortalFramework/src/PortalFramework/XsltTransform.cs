@@ -127,12 +127,12 @@ namespace Midebex.Enterprise.PortalFramework
                     myWriter.Close();
 
                     // Unescapes entities the writer produced so markup emitted as text by the
-                    // stylesheet becomes live HTML; any literal "&lt;" in the data becomes a real
-                    // "<" as well.
-                    modResult = modResult.Replace("&amp;", "&");
-
+                    // stylesheet becomes live HTML; "&amp;" is undone last, so a literal "&lt;"
+                    // in the data stays text.
                     modResult = modResult.Replace("&lt;", "<");
                     modResult = modResult.Replace("&gt;", ">");
+
+                    modResult = modResult.Replace("&amp;", "&");
 
                     // Turns empty img elements into self-closing tags, which
                     // StripTrailingSlashFromImg then reduces to plain "<img ...>".

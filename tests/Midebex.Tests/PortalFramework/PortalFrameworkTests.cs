@@ -50,6 +50,27 @@ namespace Midebex.Tests.PortalFramework
         }
 
         [Fact]
+        public void TransformMakesMarkupLiveButLeavesEscapedTextInTheDataEscaped()
+        {
+            string xsl = Path.GetTempFileName();
+            File.WriteAllText(xsl, "<xsl:stylesheet version='1.0' xmlns:xsl='http://www.w3.org/1999/XSL/Transform'><xsl:template match='/'><p><xsl:value-of select='X'/></p></xsl:template></xsl:stylesheet>");
+
+            Assert.Equal("<p>&lt;b&gt; <i></p>", XsltTransform.TransformFromStringAndFile("<X>&amp;lt;b&amp;gt; &lt;i&gt;</X>", xsl));
+            File.Delete(xsl);
+        }
+
+        [Fact]
+        public void MenuOwnerIsReadBackAsWritten()
+        {
+            PortalDefinitionV10 portal = new PortalDefinitionV10();
+            portal.Tabs.Add(new TabNode());
+            portal.Tabs[0].ChildNodes.Add(new MenuNode { Owner = "R&D" });
+            portal = PDFUtility.DeserializeObject<PortalDefinitionV10>(PDFUtility.SerializeObject(portal));
+
+            Assert.Equal("R&D", ((MenuNode)portal.Tabs[0].ChildNodes[0]).Owner);
+        }
+
+        [Fact]
         public void RouteDebuggerTakesOverEveryRouteOnce()
         {
             RouteCollection routes = new RouteCollection();
