@@ -102,9 +102,8 @@ namespace Midebex.Enterprise.EDRS.RoutingService
 
 		public static string ByteArrayToString(byte[] bytes)
 		{
-			// Defaults to UTF-16 little-endian, while StringToByteArray produces UTF-8. Mixing the
-			// two garbles the text.
-			return ByteArrayToString(bytes,EncodingType.Unicode);
+			// Defaults to UTF-8, the encoding StringToByteArray produces.
+			return ByteArrayToString(bytes,EncodingType.UTF8);
 		}
 
 		public static string ByteArrayToString(byte[] bytes, EncodingType encodingType)

@@ -44,6 +44,7 @@ namespace Midebex.Tests.EDRS
             Assert.Equal("<b>", RoutingServiceDocument.SafeXmlDecode("&lt;b&gt;"));
             byte[] bytes = RoutingServiceDocument.StringToByteArray("text");
             Assert.Equal("text", RoutingServiceDocument.ByteArrayToString(bytes, RoutingServiceDocument.EncodingType.UTF8));
+            Assert.Equal("Müller", RoutingServiceDocument.ByteArrayToString(RoutingServiceDocument.StringToByteArray("Müller")));
         }
     }
 }
