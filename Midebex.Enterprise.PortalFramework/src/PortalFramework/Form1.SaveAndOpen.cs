@@ -22,9 +22,7 @@ namespace Midebex.Enterprise.PortalFramework
             TreeNode ToolbarTreeNode = null;
             // The toolbar group is inserted at position 0 only when a Tab child already exists.
             // The fallback below still adds one when no tab was found, so every path leaves
-            // exactly one "Toolbar_Root" only if none existed. If it already existed,
-            // ToolbarTreeNode is still null here and the fallback inserts a second node with the
-            // same key.
+            // exactly one "Toolbar_Root".
             if (!tvPortalDefinition.Nodes["Root"].Nodes.ContainsKey("Toolbar_Root"))
             {
                 for (int i = 0; i <= tvPortalDefinition.Nodes["Root"].Nodes.Count - 1; i++)
@@ -40,9 +38,9 @@ namespace Midebex.Enterprise.PortalFramework
                     }
                 }
             }
-            // This runs whenever the loop did not create the node, including when "Toolbar_Root"
-            // was already present.
-            if (ToolbarTreeNode == null)
+            // This runs whenever the loop did not create the node and "Toolbar_Root" is not
+            // already present.
+            if (ToolbarTreeNode == null && !tvPortalDefinition.Nodes["Root"].Nodes.ContainsKey("Toolbar_Root"))
             {
                 ToolbarTreeNode = new TreeNode("Toolbar Buttons");
                 ToolbarTreeNode.ImageKey = "ToolBar";
@@ -82,14 +80,14 @@ namespace Midebex.Enterprise.PortalFramework
                         treeRoleCode.Nodes["Root"].Nodes.Insert(0, ToolbarTreeNode);
                 }
             }
-            // The lookup is by key and returns the first matching node, so icons land under the
-            // first "Toolbar_Root" if duplicates exist. Each icon is keyed by its CdId, which lets
-            // later lookups by Name find the icon.
+            // Each icon is keyed by its CdId, which lets later lookups by Name find the icon; an
+            // icon already in the group is not added again.
             ToolbarTreeNode = tvPortalDefinition.Nodes["Root"].Nodes["Toolbar_Root"];
             foreach (var ic in _portalDefinition.Toolbar.ToolbarIcons)
             {
-                tvPortalDefinition.Nodes["Root"].Nodes["Toolbar_Root"]
-                    .Nodes.Add(ic.CdId, ic.Name, "Icon", "Icon");
+                if (!ToolbarTreeNode.Nodes.ContainsKey(ic.CdId))
+                    tvPortalDefinition.Nodes["Root"].Nodes["Toolbar_Root"]
+                        .Nodes.Add(ic.CdId, ic.Name, "Icon", "Icon");
             }
             ToolbarTreeNode.Expand();
         }
