@@ -220,7 +220,7 @@ namespace Midebex.Enterprise.PortalFramework
         /// <summary>
         /// Gets or sets the owner.
         /// </summary>
-        /// <value>The owner, marked with a CDATA tag.</value>
+        /// <value>The owner.</value>
         [XmlIgnore()]
         public string Owner
         {
@@ -234,9 +234,8 @@ namespace Midebex.Enterprise.PortalFramework
         [XmlElement("Owner")]
         public string _SerializedOwner
         {
-            // The value is wrapped with PDFUtility.WrapCDATAStatic on write, but on read the text
-            // is stored as given.
-            get { return PDFUtility.WrapCDATAStatic(Owner); }
+            // The serializer escapes the text itself, so it is written and read as given.
+            get { return Owner; }
             set { Owner = value; }
         }
 

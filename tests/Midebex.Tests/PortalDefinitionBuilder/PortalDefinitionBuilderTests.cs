@@ -59,6 +59,7 @@ namespace Midebex.Tests.PortalDefinitionBuilder
             Assert(Tree(form).SelectedNode.Index == 2, "not moved down");
             Click(form, "Delete");
             Assert(Tree(form).Nodes[0].Nodes.Count == 2, "not deleted");
+            Assert(Tree(form).SelectedNode.TreeView == Tree(form), "deleted node still selected");
 
             Select(form, "New Tab");
             Answer(Fill("OKButton", "txtTabName", "Home", "txtTabDescription", "Home tab", "txtDefaultStartPage", "home.htm"));
@@ -123,8 +124,9 @@ namespace Midebex.Tests.PortalDefinitionBuilder
             Assert(Nodes(Tree(form).Nodes).Count(n => n.Text == "Mail") == 1, "icon not added after opening");
             // The STArt style's second banner iframe keeps its height, apart from its width.
             Select(form, "Demo");
-            Answer(f => { Press("radSTA")(f); Fill("cmdOK", "txtBanSecondIFrameHeight", "40", "txtBanSecondIFrameWidth", "300")(f); });
+            Answer(f => { Press("radSTA")(f); Fill("cmdOK", "txtBanSecondIFrameHeight", "40", "txtBanSecondIFrameWidth", "300", "txtBanSecondIFrameURL", "links.asp?a=1&b=2")(f); });
             Click(form, "Properties");
+            Assert(ViewXml(form).Contains("<Url image=\"false\">links.asp?a=1&amp;b=2</Url>"), "second banner iframe url");
             string height = null;
             Answer(f => { height = Control<TextBox>(f, "txtBanSecondIFrameHeight").Text; Press("cmdCancel")(f); });
             Click(form, "Properties");

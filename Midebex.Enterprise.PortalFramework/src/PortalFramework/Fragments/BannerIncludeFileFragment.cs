@@ -23,7 +23,7 @@ namespace Midebex.Enterprise.PortalFramework.Fragments
         [XmlIgnore()]
         public string Url {
             get { return _url; }
-            set { _url = value; }
+            set { _url = value; _serializedUrl = null; }
         }
 
         /// <summary>
@@ -34,12 +34,12 @@ namespace Midebex.Enterprise.PortalFramework.Fragments
         {
             get
             {
-                // The wrapper is built once, on first read. If Url changes after that, the change
-                // does not appear in later serialization.
+                // The wrapper is built on first read, and again after Url changes. The serializer
+                // escapes the text itself.
                 if (_serializedUrl == null)
                 {
                     _serializedUrl = new IncludeFileUrlFragment();
-                    _serializedUrl.UrlValue = PDFUtility.WrapCDATAStatic(Url);
+                    _serializedUrl.UrlValue = Url;
                     // The image attribute stays empty when Url is empty. Otherwise it is "true" or
                     // "false".
                     _serializedUrl.IsImage = string.Empty;

@@ -24,7 +24,7 @@ namespace Midebex.Enterprise.PortalFramework.Fragments
         public string Url
         {
             get { return _url; }
-            set { _url = value; }
+            set { _url = value; _serializedUrl = null; }
         }
 
         /// <summary>
@@ -35,12 +35,12 @@ namespace Midebex.Enterprise.PortalFramework.Fragments
         {
             get
             {
-                // Built lazily once. If Url is set after the first get, the cached wrapper still
-                // holds the old value.
+                // Built lazily, and again after Url is set. The serializer escapes the text
+                // itself.
                 if (_serializedUrl == null)
                 {
                     _serializedUrl = new IncludeFileUrlFragment();
-                    _serializedUrl.UrlValue = PDFUtility.WrapCDATAStatic(Url);
+                    _serializedUrl.UrlValue = Url;
                     // Left empty for an empty Url, so no image flag is implied when there is no
                     // resource.
                     _serializedUrl.IsImage = string.Empty;

@@ -25,7 +25,7 @@ namespace Midebex.Enterprise.PortalFramework.Fragments
         [XmlIgnore()]
         public string Url {
             get { return _url; }
-            set { _url = value; }
+            set { _url = value; _serializedUrl = null; }
         }
 
         /// <summary>
@@ -36,12 +36,12 @@ namespace Midebex.Enterprise.PortalFramework.Fragments
         {
             get
             {
-                // Built once and cached. Later Url changes are not reflected once this getter has
-                // run.
+                // Built once and cached until Url changes. The serializer escapes the text
+                // itself.
                 if (_serializedUrl == null)
                 {
                     _serializedUrl = new IncludeFileUrlFragment();
-                    _serializedUrl.UrlValue = PDFUtility.WrapCDATAStatic(Url);
+                    _serializedUrl.UrlValue = Url;
                     _serializedUrl.IsImage = string.Empty;
 
                     if (!string.IsNullOrEmpty(Url))
