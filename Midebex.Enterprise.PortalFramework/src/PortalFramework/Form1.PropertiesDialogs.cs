@@ -256,8 +256,9 @@ namespace Midebex.Enterprise.PortalFramework
         public void DeleteIcon(string key, string Role)
         {
             _portalDefinition.Toolbar.DeleteIcon(key);
-            // Kept so the tree can select a node again once the deleted node has been removed.
-            TreeNode lastselectednode = tvPortalDefinition.SelectedNode;
+            // The node before the deleted one is kept so the tree can select it once the deleted
+            // node has been removed; the first node among its siblings falls back to the root.
+            TreeNode lastselectednode = tvPortalDefinition.SelectedNode.PrevNode;
             if (tvPortalDefinition.SelectedNode.Parent.Name.Equals("ToolBar Buttons", StringComparison.OrdinalIgnoreCase))
             {
                 string resourceid = tvPortalDefinition.SelectedNode.Name;
