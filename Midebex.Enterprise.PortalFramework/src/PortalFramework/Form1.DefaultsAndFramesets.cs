@@ -225,9 +225,9 @@ namespace Midebex.Enterprise.PortalFramework
             string tmpText = Convert.ToString(tmpNode.Description);
             UpdateDescriptionInPermissionGrid(tmpNode, tmpText);
 
-            // GetUpperBound(0) is the last valid index, so with "<" the final row of the role list
-            // is never processed. For example, a 4-row list handles rows 0 through 2. Column 0
-            // holds "1" for granted roles, and column 1 holds the role identifier.
+            // The list has one row per role and one extra, unfilled row (see LoadPageListBox), so
+            // "<" GetUpperBound(0) handles every role. Column 0 holds "1" for granted roles, and
+            // column 1 holds the role identifier.
             for (int loopcntr = 0; loopcntr < roleList.GetUpperBound(0); loopcntr++)
             {
                 if (roleList[loopcntr, 0] == "1")
