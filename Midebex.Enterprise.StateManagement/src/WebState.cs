@@ -42,7 +42,7 @@ namespace Midebex.Enterprise.StateManagement
     }
     private string _connectionString = "Data Source=WebState;Initial Catalog=WebState;Integrated Security=SSPI;";
     private string _sessionId;
-    private string _appCN;
+    private string _appCN = string.Empty;
     private int _instanceId;
     private string _xmlData;
     private string _containerInDom;
@@ -1435,13 +1435,12 @@ namespace Midebex.Enterprise.StateManagement
         da.ExecNonQuery(this._connectionString, GetProcName("DeleteProviderInfo"), parms);
       }
 
-      this._xmlData = EmptySessionData;
-
       if (this._contXml.ContainsKey(container))
       {
-        this._contXml[container] = this._xmlData;
+        this._contXml[container] = EmptySessionData;
         if (this._containerInDom.Equals(container))
         {
+          this._xmlData = EmptySessionData;
           this._xmlDoc.LoadXml(this._xmlData);
         }
       }

@@ -147,7 +147,7 @@ namespace Midebex.Tests.StateManagement
             {
                 string[] read = (string[])Run(standIns, ListDeleteAndDuplicate);
 
-                Assert.Equal(new[] { "Cart,Wish", "Shop.Cart,Shop.Wish", "Cart", "", "3", "3", "3" }, read);
+                Assert.Equal(new[] { "Cart,Wish", "Shop.Cart,Shop.Wish", "Cart", "", "3", "3", "3", "3" }, read);
             }
         }
 
@@ -161,6 +161,8 @@ namespace Midebex.Tests.StateManagement
             page.SetProviderInfo("Wish");
             string listed = string.Join(",", page.GetSessionContainers().OrderBy(c => c));
             string all = string.Join(",", page.GetSessionContainers(false).OrderBy(c => c));
+            // Cart, loaded last, keeps its values when Wish is deleted.
+            page.GetState("Cart", "Items");
             page.DeleteProviderInfo("Wish");
 
             // A second window of the browser takes the original Cart; another session copies it.
@@ -175,7 +177,7 @@ namespace Midebex.Tests.StateManagement
                 listed, all, string.Join(",", next.GetSessionContainers()), next.GetState("Wish", "Items"),
                 new WebState(new Guid(page.SessionID), 1, ConnectionString) { AppCN = "Shop." }.GetState("Cart", "Items"),
                 new WebState(new Guid(other.SessionID), ConnectionString) { AppCN = "Shop." }.GetState("Cart", "Items"),
-                next.GetState("Cart", "Items")
+                next.GetState("Cart", "Items"), page.GetState("Cart", "Items")
             });
         }
     }
