@@ -19,7 +19,7 @@ namespace Midebex.Enterprise.PortalFramework
     {
         internal void BuildTreeFromTBButtons()
         {
-            TreeNode ToolbarTreeNode = null;
+            TreeNode ToolbarTreeNode = tvPortalDefinition.Nodes["Root"].Nodes["Toolbar_Root"];
             // The toolbar group is inserted at position 0 only when a Tab child already exists.
             // The fallback below still adds one when no tab was found, so every path leaves
             // exactly one "Toolbar_Root".
@@ -38,9 +38,9 @@ namespace Midebex.Enterprise.PortalFramework
                     }
                 }
             }
-            // This runs whenever the loop did not create the node and "Toolbar_Root" is not
-            // already present.
-            if (ToolbarTreeNode == null && !tvPortalDefinition.Nodes["Root"].Nodes.ContainsKey("Toolbar_Root"))
+            // This runs whenever "Toolbar_Root" was not already present and the loop did not
+            // create it.
+            if (ToolbarTreeNode == null)
             {
                 ToolbarTreeNode = new TreeNode("Toolbar Buttons");
                 ToolbarTreeNode.ImageKey = "ToolBar";
